@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class FxPlay : MonoBehaviour {
+	
+	/// <summary>
+	/// Loads a clip by Resources path and plays it on this object's AudioSource, replacing any clip
+	/// playing there.
+	/// </summary>
+	public void PlayClip( string clipName ){
+		AudioSource Fs = this.gameObject.GetComponent<AudioSource>();
+		AudioClip fx = Resources.Load(clipName) as AudioClip;
+		Fs.clip = fx;
+		Fs.Play();
+	}		
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Turns this object to face the main camera every frame.
+/// </summary>
+public class LookAtCam : MonoBehaviour {
+
+	void Update () {
+        transform.LookAt(Camera.main.transform);
+	}
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+using System.Collections;
+
+public class box0518 : MonoBehaviour
+{
+	public Transform[] hidePoint;
+	GameObject tommy;
+	bool loadNextCount = true;
+
+	void Start()
+	{
+		tommy = GameObject.Find("TS");		
+		// Picks one hide point at random; an empty hidePoint array would throw.
+		int num = Random.Range(0, hidePoint.Length);
+		transform.position = hidePoint[num].position;
+		// Stopped at start so the "t0504" animation only plays once the box is found.
+		tommy.animation.Stop();
+	}
+
+	void Update()
+	{
+		RaycastHit hit;
+		if (Physics.Raycast(transform.position, -Vector3.forward, out hit, 100))
+		{
+			if (hit.collider.tag == "CubeScreen" && loadNextCount)
+			{
+				tommy.animation.Play("t0504");
+				GameObject.Find("GameSound").audio.Stop();
+				audio.Play();				
+				StartCoroutine(LoadNectScene0207());
+				// Guards against repeated hits on later frames starting more loads and replaying
+				// sounds.
+				loadNextCount = false;
+			}
+		}
+	}
+
+	void OnDrawGizmos()
+	{
+		Gizmos.color = Color.red;
+		Vector3 direction = transform.TransformDirection(Vector3.forward) * 5;
+		Gizmos.DrawRay(transform.position, direction);
+	}
+
+	IEnumerator LoadNectScene0207()
+	{
+		// Shorter wait than the plain box scene before loading the target of SpriteForward.
+		yield return new WaitForSeconds(2.5f);
+		TouchNext tn = GameObject.Find("SpriteForward").GetComponent<TouchNext>();
+		Application.LoadLevelAsync(tn.target);
+	}
+}
