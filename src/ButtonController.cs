@@ -60,6 +60,20 @@ public class ButtonController : MonoBehaviour {
     public void setAndroidUI() {
     }
     
+    /** 언어 버튼 */
+    public void setLanguageKorea() {
+        Def.setLanguage(Def.LANG_KOREA);
+        checkLanguage();
+    }
+    public void setLanguageEnglish() {
+        Def.setLanguage(Def.LANG_USA);
+        checkLanguage();
+    }
+    public void setLanguageChina() {
+        Def.setLanguage(Def.LANG_CHINA);
+        checkLanguage();
+    }
+    
     /** 언어 체크 */
     public void checkLanguage() {
         // The button is skipped when it is unassigned or its renderer is disabled.
@@ -72,15 +86,15 @@ public class ButtonController : MonoBehaviour {
             string downButName = "removead_down_kr";
 		    
             switch(lang) {
-                case Def.LANG_KR :
+                case Def.LANG_KOREA :
                     upButName         = "removead_kr";
                     downButName       = "removead_down_kr";
                     break;
-                case Def.LANG_US :
+                case Def.LANG_USA :
                     upButName         = "removead_us";
                     downButName       = "removead_down_us";
                     break;
-                case Def.LANG_CH :
+                case Def.LANG_CHINA :
                     upButName         = "removead_ch";
                     downButName       = "removead_down_ch";
                     break;

@@ -234,7 +234,7 @@ public class CakeMainController : MonoBehaviour {
             case ANI_START:
                 break;
             case ANI_TURN_OVER:
-                soundManager.playEffect(SoundMainManager.EFFECT_SHOOT_AB);
+                soundManager.playEffect(SoundMainManager.EFFECT_MAIN_TOUCH);
                 
                 gameManager.playSuccessAni();
 

@@ -107,10 +107,15 @@ public class Def{
 
 
     }
+    public static void setLanguage(int languageID)
+    {
+        Util.print(className, "setLanguage"+languageID);
+        PlayerPrefs.SetInt("lenguage", languageID);
+    }
 
 	/// <summary>
-	/// Gives LANG_KOREA when nothing was saved; reads the key spelled "lenguage", so the saver must
-	/// use that same spelling.
+	/// Gives LANG_KOREA when nothing was saved; reads the key spelled "lenguage", which setLanguage
+	/// saves.
 	/// </summary>
 	public static int getLanguage(){
 		int result = LANG_KOREA;

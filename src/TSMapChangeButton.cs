@@ -31,9 +31,9 @@ public class TSMapChangeButton : MonoBehaviour {
 		}
 
 		if(tchObj != null){
-			// refreshTS is called without checking that chSelect0102 is present on the found
+			// refreshTS is called without checking that MainChSelect is present on the found
 			// object.
-			chSelect0102 chSelect = tchObj.GetComponent<chSelect0102>();
+			MainChSelect chSelect = tchObj.GetComponent<MainChSelect>();
 			chSelect.refreshTS();
 		}
 	}

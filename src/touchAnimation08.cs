@@ -9,7 +9,7 @@ public class touchAnimation08 : MonoBehaviour {
 	private RaycastHit hit;
 	private Ray ray;
 	
-	private chSelect cc;
+	private MainChSelect cc;
 	
 	public Camera cam;
 	
