@@ -131,6 +131,7 @@ public class GameSliceManager : MonoBehaviour
 	}
 
 	private void showScore() {
+		Util.print(className, "score:" + score);
 		scoreText.text = "" + score;
 		scoreText.Commit();
 	}

@@ -25,6 +25,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
+            foreach (MonoBehaviour b in behaviours()) callIf(b, "OnDisable");
             objects.Clear();
             scenes.Clear();
             clearFrameState();
@@ -61,6 +62,7 @@ namespace UnityEngine
             if (!scenes.TryGetValue(name, out build))
             {
                 Debug.LogError("Level '" + name + "' couldn't be loaded because it is not registered");
+                pendingScene = null;
                 return;
             }
             foreach (MonoBehaviour b in behaviours()) callIf(b, "OnDisable");
