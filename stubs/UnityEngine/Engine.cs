@@ -370,7 +370,7 @@ namespace UnityEngine
             foreach (Coroutine co in coroutines) if (co.owner == b && co.methodName == name) co.done = true;
         }
 
-        internal static void invoke(MonoBehaviour b, string name, float at)
+        internal static void invokeLater(MonoBehaviour b, string name, float at)
         {
             invokes.Add(new Coroutine { owner = b, methodName = name, resumeAt = at });
         }

@@ -99,7 +99,6 @@ namespace UnityEngine
     {
         public float minEmission, maxEmission;
         public bool rndRotation;
-        public bool emit = true;
     }
 
     public class AudioClip : Object
@@ -141,12 +140,7 @@ namespace UnityEngine
         }
     }
 
-    public class AnimationEvent
-    {
-        public string functionName;
-        public string stringParameter;
-        public float time;
-    }
+    public class AnimationEvent { }
 
     public class AnimationState
     {

@@ -95,12 +95,6 @@ namespace UnityEngine
                 if (c is T && !c.destroyed) return c as T;
             return null;
         }
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components)
-                if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
-        }
         public T[] GetComponents<T>() where T : class
         {
             return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
@@ -199,7 +193,7 @@ namespace UnityEngine
             return Engine.startCoroutine(this, (IEnumerator)Engine.call(this, methodName, null), methodName);
         }
         public void StopCoroutine(string methodName) { Engine.stopCoroutines(this, methodName); }
-        public void Invoke(string methodName, float time) { Engine.invoke(this, methodName, Time.time + time); }
+        public void Invoke(string methodName, float time) { Engine.invokeLater(this, methodName, Time.time + time); }
 
         public static void print(object message) { Debug.Log(message); }
     }

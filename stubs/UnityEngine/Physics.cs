@@ -56,8 +56,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public Vector3 angularVelocity;
         public float angularDrag = 0.05f;
-        public float mass = 1;
-        public bool useGravity = true;
         public bool isKinematic;
         internal Vector3 force;
         internal HashSet<Collider> contacts = new HashSet<Collider>();
@@ -101,11 +99,6 @@ namespace UnityEngine
             }
             return hitInfo.collider != null;
         }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
-        {
-            RaycastHit hit;
-            return Raycast(origin, direction, out hit, distance);
-        }
 
         // Slab test; a ray that starts inside a box does not hit it.
         static bool enter(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float t)
@@ -140,8 +133,7 @@ namespace UnityEngine
                 if (rb == null || !go.activeInHierarchy) continue;
                 if (!rb.isKinematic)
                 {
-                    rb.velocity += rb.force / rb.mass * dt;
-                    if (rb.useGravity) rb.velocity += gravity * dt;
+                    rb.velocity += (rb.force + gravity) * dt;
                     rb.angularVelocity *= Math.Max(0, 1 - rb.angularDrag * dt);
                     go.transform.position += rb.velocity * dt;
                 }

@@ -40,7 +40,6 @@ namespace UnityEngine
             return min < max ? min + rng.Next(max - min) : max + 1 + rng.Next(min - max);
         }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-        public static float value { get { return (float)rng.NextDouble(); } }
     }
 
     public static class Screen
@@ -67,7 +66,6 @@ namespace UnityEngine
         public static bool isPlaying { get { return true; } }
         public static bool quitCalled;
         public static string lastURL;
-        public static string lastScreenshot;
 
         internal static void reset()
         {
@@ -75,7 +73,6 @@ namespace UnityEngine
             loadedLevelName = "";
             quitCalled = false;
             lastURL = null;
-            lastScreenshot = null;
         }
 
         public static void LoadLevel(string name) { Engine.requestLoad(name); }
@@ -86,7 +83,7 @@ namespace UnityEngine
         }
         public static void Quit() { quitCalled = true; Debug.Log("[Engine] quit"); }
         public static void OpenURL(string url) { lastURL = url; Debug.Log("[Engine] open url: " + url); }
-        public static void CaptureScreenshot(string filename) { lastScreenshot = filename; }
+        public static void CaptureScreenshot(string filename) { }
     }
 
     public static class PlayerPrefs
@@ -169,8 +166,7 @@ namespace UnityEngine
     {
         public Vector2 position;
         public TouchPhase phase;
-        public int fingerId;
-        public Touch(Vector2 position, TouchPhase phase) { this.position = position; this.phase = phase; fingerId = 0; }
+        public Touch(Vector2 position, TouchPhase phase) { this.position = position; this.phase = phase; }
     }
 
     public static class Input
