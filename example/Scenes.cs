@@ -208,7 +208,7 @@ public static class Scenes
 
         Box("directArrow", Vector3.zero, 0.01f).AddComponent<ArrowController>();
         manager.popupStart = Make("popupStart", Vector3.zero).AddComponent<PopupStart>();
-        GameObject clear = Make("popupClear", Vector3.zero);
+        GameObject clear = Make("popupClear", new Vector3(1.5f, 1f, -0.5f));
         manager.popupClear = clear.AddComponent<PopupClear>();
         Button("stop", new Vector3(1.2f, 1f, -2f), clear, "stopGame", clear);
         Button("retry", new Vector3(1.8f, 1f, -2f), clear, "retryGame", clear);

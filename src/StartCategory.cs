@@ -131,12 +131,13 @@ public class StartCategory : MonoBehaviour
 		Util.print(className,"moveComplete()" + index);
 		switch(int.Parse (index)){
 		case STEP1:
-			// step is STEP2 when this is built, so the shake's completion passes "1" and goes on
-			// to the scene change.
-			step = STEP2;
+			// step is still STEP1 when this is built, so the shake's completion also passes "0",
+			// yet step is set to STEP2 before it fires; the shake therefore re-enters the STEP1
+			// branch.
 			iTween.ShakeScale(this.gameObject,iTween.Hash("x",0.2f,"y",0.2f,"z",0.1f,"time",0.5f, 
 														"onComplete", "moveComplete", "onCompleteParams", step+""));
 			particle.SetActiveRecursively(true);
+			step = STEP2;
 			break;
 		case STEP2:
 			particle.SetActiveRecursively(false);

@@ -58,7 +58,7 @@ public class MainMenuTests
         Engine.Run(0.25f);
         Assert.Equal(1.4f, badge.transform.position.y, 3);
         Assert.Equal("main", Application.loadedLevelName);
-        Engine.Run(0.6f);
+        Engine.Run(1.1f);
         Assert.Equal("sceneslice", Application.loadedLevelName);
     }
 

@@ -77,11 +77,12 @@ public class PageTests2
     [Fact]
     public void Job19_PlatformPage()
     {
-        GameObject ground = null, ch = null, cam = null;
+        GameObject ground = null, ch = null, cam = null, end = null;
         Page(() =>
         {
             ground = Scenes.Make("Ground", new Vector3(0f, -3f, 0f));
-            ground.AddComponent<BoxCollider>().size = new Vector3(4f, 0.2f, 1f);
+            ground.transform.localScale = new Vector3(4f, 0.2f, 1f);
+            ground.AddComponent<BoxCollider>();
             PlatformGame platform = ground.AddComponent<PlatformGame>();
             platform.width = 1f;
             platform.duration = 2f;
@@ -91,9 +92,10 @@ public class PageTests2
             ch.AddComponent<CharController>();
             ch.AddComponent<ThirdPersonController>();
             ch.AddComponent<finish>();
-            GameObject end = Scenes.Make("finish", new Vector3(0f, -0.8f, 0f));
+            end = Scenes.Make("finish", new Vector3(0f, -0.8f, 0f));
             end.AddComponent<BoxCollider>().size = new Vector3(8f, 0.3f, 1f);
             end.collider.isTrigger = true;
+            end.active = false;
             cam = Scenes.Make("camera", new Vector3(0f, 1f, -14f));
             cam.AddComponent<CameraController>().target = ch.transform;
         });
@@ -109,11 +111,24 @@ public class PageTests2
         Assert.InRange(ch.transform.position.x - ground.transform.position.x, 0.15f, 0.3f);
         Assert.InRange(cam.transform.position.y, -0.5f, -0.3f);
 
+        // Jumps from the moving platform land back on it, and the character rides it again.
         float y = ch.transform.position.y;
+        for (int i = 0; i < 3; i++)
+        {
+            Input.SetKey("space", true);
+            Engine.Step(10);
+            Input.SetKey("space", false);
+            Assert.True(ch.transform.position.y > y + 1f);
+            Assert.Null(ch.transform.parent);
+            Engine.Run(1f);
+            Assert.Equal(ground.transform, ch.transform.parent);
+            Assert.Equal(y, ch.transform.position.y, 2);
+            Assert.Equal(Vector3.one, ch.transform.lossyScale);
+        }
+
+        end.active = true;
         Input.SetKey("space", true);
         Engine.Step(10);
-        Assert.True(ch.transform.position.y > y + 1f);
-        Assert.Null(ch.transform.parent);
         Engine.Run(1f);
         Assert.Equal("1101", Application.loadedLevelName);
     }

@@ -54,6 +54,8 @@ public class SliceGameTests
         Assert.Equal(GameSliceManager.STATE_PLAY, m.getGameState());
         Assert.Equal(-0.7f, Play.Find("popupStart").transform.position.y);
         Assert.Empty(Active("fruit(Clone)"));
+        foreach (string button in new[] { "stop", "retry" }) // the hidden clear popup's buttons are off the screen
+            Assert.True(Camera.main.WorldToScreenPoint(Play.Find(button).transform.position).y < 0);
 
         Engine.Run(3.9f);
         GameObject fruit = Active("fruit(Clone)").Single(), bomb = Active("bomb(Clone)").Single();

@@ -252,13 +252,14 @@ namespace UnityEngine
             get { return parentT; }
             set
             {
-                Vector3 p = position, e = eulerAngles;
+                Vector3 p = position, e = eulerAngles, s = lossyScale;
                 Quaternion r = rotation;
                 bool exact = parentT == null || parentT.rotation.isIdentity;
                 if (parentT != null) parentT.children.Remove(this);
                 parentT = value;
                 if (value != null) value.children.Add(this);
                 position = p;
+                localScale = value == null ? s : new Vector3(s.x / value.lossyScale.x, s.y / value.lossyScale.y, s.z / value.lossyScale.z);
                 if (exact && (value == null || value.rotation.isIdentity)) localEuler = e;
                 else rotation = r;
             }

@@ -153,13 +153,15 @@ namespace UnityEngine
                     const float skin = 1e-3f;
                     if (ox < -skin || oy < -skin || oz < -skin) continue;
                     touching.Add(c);
-                    if (rb.isKinematic || ox <= 0 || oy <= 0 || oz <= 0) continue;
-                    // Pushed out along the axis of least overlap, its speed into the collider taken away.
+                    if (rb.isKinematic) continue;
+                    // Pushed out along the axis of least overlap (not moved when it rests flush on that face),
+                    // its speed into the collider taken away.
                     Vector3 push;
-                    if (oy <= ox && oy <= oz) push = new Vector3(0, (a0.y + a1.y) > (b0.y + b1.y) ? oy : -oy, 0);
-                    else if (ox <= oz) push = new Vector3((a0.x + a1.x) > (b0.x + b1.x) ? ox : -ox, 0, 0);
-                    else push = new Vector3(0, 0, (a0.z + a1.z) > (b0.z + b1.z) ? oz : -oz);
-                    go.transform.position += push;
+                    float depth;
+                    if (oy <= ox && oy <= oz) { push = new Vector3(0, (a0.y + a1.y) > (b0.y + b1.y) ? 1 : -1, 0); depth = oy; }
+                    else if (ox <= oz) { push = new Vector3((a0.x + a1.x) > (b0.x + b1.x) ? 1 : -1, 0, 0); depth = ox; }
+                    else { push = new Vector3(0, 0, (a0.z + a1.z) > (b0.z + b1.z) ? 1 : -1); depth = oz; }
+                    go.transform.position += push * Math.Max(depth, 0);
                     if (push.x * rb.velocity.x < 0) rb.velocity.x = 0;
                     if (push.y * rb.velocity.y < 0) rb.velocity.y = 0;
                     if (push.z * rb.velocity.z < 0) rb.velocity.z = 0;
