@@ -259,19 +259,15 @@ namespace UnityEngine
                 parentT = value;
                 if (value != null) value.children.Add(this);
                 position = p;
-                localScale = value == null ? s : new Vector3(s.x / value.lossyScale.x, s.y / value.lossyScale.y, s.z / value.lossyScale.z);
+                localScale = value == null ? s : divide(s, value.lossyScale);
                 if (exact && (value == null || value.rotation.isIdentity)) localEuler = e;
                 else rotation = r;
             }
         }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
-        public Vector3 InverseTransformPoint(Vector3 p)
-        {
-            Vector3 s = lossyScale;
-            Vector3 l = Quaternion.Inverse(rotation) * (p - position);
-            return new Vector3(l.x / s.x, l.y / s.y, l.z / s.z);
-        }
+        public Vector3 InverseTransformPoint(Vector3 p) { return divide(Quaternion.Inverse(rotation) * (p - position), lossyScale); }
+        static Vector3 divide(Vector3 a, Vector3 b) { return new Vector3(a.x / b.x, a.y / b.y, a.z / b.z); }
         public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
         public void Translate(Vector3 v) { position += rotation * v; }

@@ -75,7 +75,7 @@ namespace UnityEngine
 
         static IEnumerable<Collider> colliders()
         {
-            return Engine.objects.ToList().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Collider>()).Where(c => c.live);
+            return Engine.objects.ToList().SelectMany(go => go.GetComponents<Collider>()).Where(c => c.live);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity); }
