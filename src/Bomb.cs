@@ -69,6 +69,7 @@ public class Bomb : MonoBehaviour {
 	public void ActiveBomb(Vector3 posit){
 		transform.gameObject.SetActiveRecursively(true);
 		playFlag = false;
+		startTime = Time.time;
 	}
 	
 	// 사용 시작

@@ -29,7 +29,7 @@ public class ChickenMove0207 : MonoBehaviour
 		StartCoroutine(shake());
 	}
 	
-	void FixedUpdate()
+	void Update()
 	{	
 		RaycastHit hit;
 	

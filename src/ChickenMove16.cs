@@ -13,9 +13,8 @@ public class ChickenMove16 : MonoBehaviour {
 	void Start () {
 		int[] numbers = {0,1,2,3,4,5,6,7,8,9,10,11};
 		for(int i=0;i<12;i++) {
-			// The upper bound 11 is exclusive, so index 11 is only ever moved by its own turn,
-			// never chosen as a swap target.
-			int rnd1 = UnityEngine.Random.Range(0,11);
+			// The upper bound 12 is exclusive, so any of the twelve indices can be the swap target.
+			int rnd1 = UnityEngine.Random.Range(0,12);
 			int tmp = numbers[i];
 			numbers[i] = numbers[rnd1];
 			numbers[rnd1] = tmp;

@@ -146,7 +146,7 @@ public class Controller1119 : MonoBehaviour {
 
 
 
-            GameObject rttyon = Instantiate(fruits[rr], fruitsStartPoints[startPointOne].transform.position, Quaternion.LookRotation(Camera.main.transform.position)) as GameObject;
+            GameObject rttyon = Instantiate(fruits[rr], fruitsStartPoints[startPointOne].transform.position, Quaternion.LookRotation(Camera.main.transform.position - fruitsStartPoints[startPointOne].transform.position)) as GameObject;
             // Parenting the fruit to the runner lets player1119 read its kind from the child name
             // and take it along when the runner dies.
             rttyon.transform.parent = run.transform;

@@ -48,7 +48,7 @@ public class FadeController : MonoBehaviour
         {
             if (isWhiteFlag)
             {
-                // The fade length is timeWhiteValue for both the start and end fades.
+                // The start fade lasts timeWhiteValue; the end fade lasts endTimeWhiteValue.
                 iTween.ColorTo(
                     gameObject,
                     iTween.Hash(
@@ -83,12 +83,11 @@ public class FadeController : MonoBehaviour
                 // The alpha is reset first so the end fade always starts from the opposite end,
                 // whatever the first fade left behind.
                 gameObject.renderer.material.color = whiteAlpha0;
-                // The end fade also runs for timeWhiteValue, not endTimeWhiteValue.
                 iTween.ColorTo(
                     gameObject,
                     iTween.Hash(
                         "a", 1f,
-                        "time", timeWhiteValue,
+                        "time", endTimeWhiteValue,
                         "delay", 0f,
                         "easeType", "easeOutQuad"
                     )
@@ -101,7 +100,7 @@ public class FadeController : MonoBehaviour
                     gameObject,
                     iTween.Hash(
                         "a", 0f,
-                        "time", timeWhiteValue,
+                        "time", endTimeWhiteValue,
                         "delay", 0f,
                         "easeType", "easeOutQuad"
                     )

@@ -15,7 +15,7 @@ public class FlyPuzzle16 : MonoBehaviour {
 		// Same shuffle as ChickenMove16, but separately randomized, so the startPosition values
 		// differ from those that script assigns.
 		for(int i=0;i<12;i++) {
-			int rnd1 = UnityEngine.Random.Range(0,11);
+			int rnd1 = UnityEngine.Random.Range(0,12);
 			int tmp = numbers[i];
 			numbers[i] = numbers[rnd1];
 			numbers[rnd1] = tmp;

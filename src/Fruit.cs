@@ -158,10 +158,11 @@ public class Fruit : MonoBehaviour
         //アクティブ化
     public void ActiveFruit(Vector3 posit) {
 
-        // Objects are reused rather than created again, so the hit guard is cleared each time the
-        // fruit is reactivated.
+        // Objects are reused rather than created again, so the hit guard and the grace period start
+        // are reset each time the fruit is reactivated.
         transform.gameObject.SetActiveRecursively(true) ;
         playFlag = false;
+        startTime = Time.time;
     }
 
 	//アクティブ化
@@ -191,7 +192,7 @@ public class Fruit : MonoBehaviour
         //スプライトコレクション取得(果物のカテゴリごと)
         spriteFruit.Collection = categoryData[category];
 
-        // Grace period start for move(). It is only set here.
+        // Grace period start for move(). ActiveFruit sets it again for each launch.
         startTime = Time.time;
 
         playFlag = false;
@@ -368,10 +369,6 @@ public class Fruit : MonoBehaviour
 
             soundManager.playSound(category, fruitID);
 
-            // The fruit is removed first. transform.position and rotation can still be read after
-            // deactivation, so the effects below still spawn at the slice point.
-            destroy();
-
             GameObject tmp = (GameObject)Instantiate(scoreEffect, transform.position, Quaternion.identity);
             if (tmp != null) {
                 ScoreEffect sE = tmp.GetComponent<ScoreEffect>();
@@ -399,6 +396,10 @@ public class Fruit : MonoBehaviour
 
             //果物を割って左半分の果物を生成
             gameManager.createFruitHalf(category, transform, fruitID, Fruit.LEFT, rot);
+
+            // The fruit is removed after its halves have copied its position and angle. Its
+            // position can still be read after deactivation, so a character spawns there.
+            destroy();
 
             // Points are added after the effects, using the score handed over from FruitInfo.
             if (chID != -1) {

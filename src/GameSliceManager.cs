@@ -136,7 +136,7 @@ public class GameSliceManager : MonoBehaviour
 		scoreText.Commit();
 	}
 
-	// 잘린 과일 자신이 반쪽으로 다시 쓰일 수 있으므로 FruitScore와 ChID는 건드리지 않는다
+	// 반쪽은 점수를 내지 않으므로 FruitScore와 ChID는 건드리지 않는다
 	public void createFruitHalf(int category, Transform trans, int id, int type, int rotation) {
 		Fruit fruit = take(fruits, fruitPrefab);
 		fruit.ActiveFruit(trans);

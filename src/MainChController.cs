@@ -148,7 +148,7 @@ public class MainChController : MonoBehaviour
 			break;
 		case ANI_DANCE:
 			//dance
-			soundManager.playEffect(SoundMainManager.EFFECT_PUTTY_FALLDOWN);
+			soundManager.playEffect(SoundMainManager.EFFECT_PUTTY_DANCE);
 			
 			chObj.animation.wrapMode = WrapMode.Once;
 			chObj.animation.CrossFade(aniDanceName);

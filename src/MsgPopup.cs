@@ -61,12 +61,11 @@ public class MsgPopup : MonoBehaviour {
 				stopPopup();
 			}else{				
 				if(popupTime <= 0.5f){
-					if(transform.position.y > positShow.y){
+					if(indexShakes == 0 && transform.position.y > positShow.y){
 						transform.position = positShow;
-					}else if(transform.position.y == positShow.y){
-						// Shaking runs only while y exactly equals the shown height. The first
-						// offset moves it off that height, so usually only one shake step is
-						// applied.
+					}else if(indexShakes > 0 || transform.position.y == positShow.y){
+						// Shaking starts once y exactly equals the shown height and then plays
+						// every offset in turn.
 						if(indexShakes < shakeNum){
 							transform.position += shakes[indexShakes];
 							indexShakes = indexShakes + 1;	

@@ -34,7 +34,8 @@ public class Pages : MonoBehaviour {
         // Writing 5 just before reading it makes openPageNumber always 5, so every listed page
         // counts as open.
         PlayerPrefs.SetInt("pageNumber", 5);
-        pageName = page[number];
+        if (number < page.Length)
+            pageName = page[number];
         openPageNumber = PlayerPrefs.GetInt("pageNumber");
 
         // No entry is "0201", so purchaseNumber stays 0.

@@ -25,23 +25,23 @@ public class PlayAudio : MonoBehaviour {
 		if(_idx == 0){
 			switch (lang) {
 			case 0:
-				if (!sound[_idx].audio.clip.Equals(null)) {
+				if (sound[_idx].audio.clip != null) {
 					sound [_idx].audio.Play ();
 				}
 				break;
 			case 1:
-				if (!soundHello[0].audio.clip.Equals(null)) {
+				if (soundHello[0].audio.clip != null) {
 					soundHello [0].audio.Play ();
 				}
 				break;
 			case 2:
-				if (!soundHello[1].audio.clip.Equals(null)) {
+				if (soundHello[1].audio.clip != null) {
 					soundHello [1].audio.Play ();
 				}
 				break;
 			}
 		}else{
-			if (!sound[_idx].audio.clip.Equals(null)) {
+			if (sound[_idx].audio.clip != null) {
 				sound [_idx].audio.Play ();
 			}
 		}

@@ -197,6 +197,7 @@ public class PopupController : MonoBehaviour {
     JPGEncoder jpg = new JPGEncoder(t, 75);
     jpg.doEncoding();
     byte[] buffer = jpg.GetBytes();
+    Destroy(t);
     
     //after login  --> automatic post image
     TwitterAndroid.postUpdateWithImage(APP_NAME, buffer);
@@ -311,13 +312,13 @@ public class PopupController : MonoBehaviour {
       else if(popupTime<=0.5f)
       {
         //flow pop in
-        if(transform.position.y > positShow.y)
+        if(indexShakes == 0 && transform.position.y > positShow.y)
         {
           // The snap sets y to exactly positShow.y, which the equality test below needs. Steps of
           // 0.1 from -3.5 need not land exactly on -2.4.
           transform.position = positShow;
         }
-        else if(transform.position.y == positShow.y)
+        else if(indexShakes > 0 || transform.position.y == positShow.y)
         {
           if(indexShakes<shakeNum)
           {
@@ -383,6 +384,7 @@ public class PopupController : MonoBehaviour {
       JPGEncoder jpg = new JPGEncoder(t, 75);
       jpg.doEncoding();
       byte[] buffer = jpg.GetBytes();
+      Destroy(t);
         
       //after login  --> automatic post image
       TwitterAndroid.postUpdateWithImage(APP_NAME, buffer);

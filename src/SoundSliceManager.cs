@@ -16,10 +16,10 @@ public class SoundSliceManager : MonoBehaviour{
     public const int SOUND_START               = 5;       /** Slice fruit shoot fruit */
     public const int SOUND_CLEAR               = 6;       /** 3 Stage complete! F higher! */
     /// <summary>
-    /// Sizes the first dimension of audioClips and bounds the loading loop in Start. With 0 the
-    /// loop body never runs and audioClips has no rows.
+    /// Sizes the first dimension of audioClips and bounds the loading loop in Start: one row for
+    /// each row of SOUND_NAME.
     /// </summary>
-    public const int SOUND_NUM                 = 0;       /** 사운드 개수 */
+    public const int SOUND_NUM                 = 7;       /** 사운드 개수 */
 
     /** resource path */
     const string PATH                          = "sound/slice/";

@@ -13,7 +13,7 @@ public class changeMat : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		start = transform.position;
-		target = GameObject.Find ("targetName");
+		target = GameObject.Find (targetName);
 		
 	}
 	

@@ -220,10 +220,13 @@ public class MainMenuTests
             Assert.Equal("로그인을 해주세요.", popup.msg.text);
             Assert.True(popup.popup.renderer.enabled);
             float top = -9f;
+            bool shown = false;
             for (int i = 0; i < 20; i++)
             {
                 Engine.Step();
                 top = System.Math.Max(top, popup.transform.position.y);
+                if (shown) Assert.InRange(popup.transform.position.y, -2.43f, -2.37f); // shakes about the shown height
+                shown |= popup.transform.position.y == -2.4f;
             }
             Assert.True(top > -2.39f);
             Assert.Equal(-2.4f, popup.transform.position.y, 1);

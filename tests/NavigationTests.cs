@@ -118,6 +118,16 @@ public class NavigationTests
         Play.Find("Pages").GetComponent<PagesRefresh>().refreshPages();
         Assert.False(lock0.enabled || lock1.enabled);
 
+        // A button past the page list starts like the others and loads nothing.
+        GameObject over = Scenes.Box("page4", new Vector3(2.5f, 1f, 0f), 0.4f);
+        over.AddComponent<Pages>().number = 4;
+        over.AddComponent<TouchNext>();
+        Renderer lock4 = Scenes.Make("lock4", over.transform.position, over).AddComponent<Renderer>();
+        Engine.Step();
+        Assert.False(lock4.enabled);
+        Engine.Tap(over);
+        Assert.True(Play.Logged("pageOver"));
+
         GameObject page = Play.Find("page0");
         Engine.Tap(page);
         Assert.NotNull(page.GetComponent<iTween>());
@@ -143,9 +153,15 @@ public class NavigationTests
         Assert.True(popup.popup.renderer.enabled);
         popup.startPopup("second");
         Assert.Equal("bought", popup.msg.shownText);
-        Engine.Run(0.3f);
-        Assert.True(popup.transform.position.y > -2.5f);
-        Engine.Run(2.8f);
+        bool shown = false;
+        for (int i = 0; i < 20; i++)
+        {
+            Engine.Step();
+            if (shown) Assert.InRange(popup.transform.position.y, -2.43f, -2.37f); // shakes about the shown height
+            shown |= popup.transform.position.y == -2.4f;
+        }
+        Assert.True(shown);
+        Engine.Run(2.7f);
         Assert.False(popup.popup.renderer.enabled);
         Assert.Equal(-3.5f, popup.transform.position.y, 3);
     }

@@ -338,6 +338,7 @@ public class PageTests2
             f.timeWhiteValue = 1f;
             f.endFlag = true;
             f.endTimeValue = 3f;
+            f.endTimeWhiteValue = 1f;
             f.endTimeIsWhiteFlag = false;
             distance = Make("distance");
             DistanceController d = distance.AddComponent<DistanceController>();

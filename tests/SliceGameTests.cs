@@ -141,13 +141,16 @@ public class SliceGameTests
         for (int i = 0; i < 3; i++)
         {
             GameObject fruit = Still(m, new Vector3(1.5f, 1f, 0f), rotations[i], 2);
-            Engine.Step();
+            Engine.Run(0.5f);
+            float sliced = fruit.transform.eulerAngles.z + rotations[i] * Time.deltaTime; // as the tap's frame slices it
             Engine.Tap(fruit);
             Engine.Tap(fruit); // the spot now holds the halves
             Assert.Equal(2 * (i + 1), Score(m));
             List<GameObject> halves = Active("fruit(Clone)");
             Assert.Equal(2, halves.Count);
             float[] before = halves.Select(h => h.transform.eulerAngles.z).ToArray();
+            foreach (float z in before) // they start at the fruit's angle and have spun three frames
+                Assert.Equal(0f, ((z - sliced - 3 * halfSpins[i] * Time.deltaTime) % 360 + 540) % 360 - 180, 1);
             Engine.Step();
             for (int h = 0; h < 2; h++)
                 Assert.Equal(halfSpins[i] * Time.deltaTime, ((halves[h].transform.eulerAngles.z - before[h]) % 360 + 540) % 360 - 180, 1);
@@ -155,9 +158,15 @@ public class SliceGameTests
             Assert.Empty(Active("fruit(Clone)"));
             Assert.Equal(2 * (i + 1), Score(m));
         }
+        GameObject side = Still(m, new Vector3(3.2f, 1f, 0f), 90, 2); // a reused fruit outside the band gets its grace second
+        Engine.Step();
+        Assert.True(side.activeInHierarchy);
+        Engine.Run(1f);
+        Assert.False(side.activeInHierarchy);
+        Assert.Equal(5, Score(m));
         Still(m, new Vector3(1.5f, -0.5f, 0f), 90, 2);
         Engine.Step();
-        Assert.Equal(5, Score(m));
+        Assert.Equal(4, Score(m));
         for (int i = 0; i < 6; i++) Still(m, new Vector3(0.5f + i * 0.3f, -0.5f, 0f), 90, 2);
         Engine.Step();
         Assert.Equal(0, Score(m));
@@ -206,6 +215,8 @@ public class SliceGameTests
             Assert.Throws<System.IndexOutOfRangeException>(() => sound.playSound(c, counts[c]));
             Assert.Contains(Def.CATEGORY_SPRITE_NAME[c], names);
         }
+        sound.playSound(SoundSliceManager.SOUND_CLEAR);
+        Assert.Equal("d02_05_clear_kr", sound.audioSource.played.Last().name);
     }
 
     [Fact]
@@ -233,5 +244,8 @@ public class SliceGameTests
         m.createCharacter(Scenes.Make("spot", new Vector3(1f, 1.5f, 0f)).transform, CharacterController.PIPI);
         Engine.Step();
         Assert.Equal(Active("pipi(Clone)").Single().transform.position.x, Play.Find("directArrow").transform.position.x); // a new game's first character
+        m.createBomb(new Vector3(3.2f, 1.5f, 0f), 0, Vector3.zero); // the reused bomb gets its grace second outside the band
+        Engine.Step();
+        Assert.Single(Active("bomb(Clone)"));
     }
 }

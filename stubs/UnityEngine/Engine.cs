@@ -242,13 +242,14 @@ namespace UnityEngine
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
                 destroyTree(go);
             }
-            else
+            else if (obj is Component)
             {
                 Component c = (Component)obj;
                 if (c is MonoBehaviour && ((MonoBehaviour)c).isActiveAndEnabled) callIf((MonoBehaviour)c, "OnDisable");
                 c.destroyed = true;
                 c.gameObject.components.Remove(c);
             }
+            else obj.destroyed = true;
         }
 
         static void destroyTree(GameObject go)
