@@ -94,7 +94,7 @@ public class ElController : CharacterController {
 		this.ChID = id;
 		// Full power means seven taps: taps score scores[7]..scores[1], 2+2+1+1+1+2+2 is wrong
 		// order; in fact 2,2,3,3,4,4,5 for power 7 to 1.
-		power = 7;
+		power = powerMax;
 		
 		changeDirect = false;
 		speed = 0;

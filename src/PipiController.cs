@@ -86,7 +86,7 @@ public class PipiController : CharacterController
 		this.ChID = id;
 		// Five accepted taps knock the character out; this reset also lets a pooled instance be
 		// reused.
-		this.power = 5;
+		this.power = powerMax;
 
 		speed = 0;
 		speedRotate =2000;
@@ -301,13 +301,13 @@ public class PipiController : CharacterController
 
 	private void move(){
 
-		// The play area is y from guideLineY to 2 and x from 0 to 3; leaving it in any direction
-		// removes the character.
+		// The play area is y from guideLineY to guideLineY_H and x from guideLineX_L to guideLineX_R;
+		// leaving it in any direction removes the character.
 		if (transform.position.y>=guideLineY) {
-			if (transform.position.y<=2f) {
+			if (transform.position.y<=guideLineY_H) {
 				
-				if (transform.position.x>=0f) {
-					if (transform.position.x<=3f) {
+				if (transform.position.x>=guideLineX_L) {
+					if (transform.position.x<=guideLineX_R) {
 
 						switch(state)
 						{

@@ -81,7 +81,7 @@ public class PuttyController : CharacterController
 		this.transform.rotation = trans.rotation;
 		
 		this.ChID = id;
-		this.power = 5;
+		this.power = powerMax;
 		
 		speed = 0;
 		speedRotate =2000;
@@ -282,10 +282,10 @@ public class PuttyController : CharacterController
 	private void move(){
 
 		if (transform.position.y>=guideLineY) {
-			if (transform.position.y<=2f) {
+			if (transform.position.y<=guideLineY_H) {
 				
-				if (transform.position.x>=0f) {
-					if (transform.position.x<=3f) {
+				if (transform.position.x>=guideLineX_L) {
+					if (transform.position.x<=guideLineX_R) {
 
 						switch(state)
 						{
