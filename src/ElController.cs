@@ -32,7 +32,7 @@ public class ElController : CharacterController {
 	private Vector3 addScore = new Vector3(0.0f, 0.0f, -0.2f);
 	
 	// 상태 - 뜰 장소
-	private const float BUTTOM_Y = 0.286737f;
+	private const float BOTTOM_Y = 0.286737f;
 
 	// 터치 클릭 유지 시간
 	private const float timeMax = 0.2f;
@@ -184,13 +184,13 @@ public class ElController : CharacterController {
 				playFlag = true;
 				
 				// 성공 점수 효과
-				GameObject score = (GameObject) Instantiate(scoreEffect, transform.position + addScore, scoreEffect.transform.rotation);
-				if(score != null){
-					ScoreEffect scoreValue = score.GetComponent<ScoreEffect>();
-					if(scoreValue != null){
+				GameObject effect = (GameObject) Instantiate(scoreEffect, transform.position + addScore, scoreEffect.transform.rotation);
+				if(effect != null){
+					ScoreEffect scoreLabel = effect.GetComponent<ScoreEffect>();
+					if(scoreLabel != null){
 						// The effect shows scores[power] even when power is 0 or below; with power
 						// reaching -1 this index would be out of range.
-						scoreValue.setInfo(scores[power]);
+						scoreLabel.setInfo(scores[power]);
 					}
 				}
 				
@@ -326,8 +326,8 @@ public class ElController : CharacterController {
 	public void moveDrop(){
 		speedValueTmp = speedValue * Time.deltaTime;
 		transform.position -= speedValueTmp;
-		if(transform.position.y <= BUTTOM_Y){
-			transform.position = new Vector3(transform.position.x, BUTTOM_Y, transform.position.z);
+		if(transform.position.y <= BOTTOM_Y){
+			transform.position = new Vector3(transform.position.x, BOTTOM_Y, transform.position.z);
 
 			// Upper bound is exclusive, so +1 picks one of the four walk and run states (2 to 5).
 			int randomN = Random.Range(STATE_WALK_RIGHT, STATE_RUN_LEFT + 1);
@@ -414,7 +414,7 @@ public class ElController : CharacterController {
 		case STATE_START_JUMP:
 			chObj.animation.wrapMode = WrapMode.Once;
 			chObj.animation.CrossFade (ANI_JUMP);
-			// After the jump clip's length, endAni moves to idle, which drops to BUTTOM_Y and
+			// After the jump clip's length, endAni moves to idle, which drops to BOTTOM_Y and
 			// picks a walk or run.
 			StartCoroutine(endAni(chObj.animation[ANI_JUMP].length));
 			Util.print(className, "endAni call");

@@ -34,7 +34,7 @@ public class PipiController : CharacterController
 
 	private const int STEP3 = 2;
 
-	private const float BUTTOM_Y = 0.286737f;
+	private const float BOTTOM_Y = 0.286737f;
 
 
 	private const float timeMax = 0.2f;
@@ -211,12 +211,12 @@ public class PipiController : CharacterController
 
 			if(effect != null)
 			{
-				ScoreEffect setInfo = effect.GetComponent<ScoreEffect>();
-				if(setInfo != null)
+				ScoreEffect scoreLabel = effect.GetComponent<ScoreEffect>();
+				if(scoreLabel != null)
 				{
 					// The label is set from power before it is decremented, so it shows the points
 					// this tap is worth.
-					setInfo.setInfo(scores[power]);
+					scoreLabel.setInfo(scores[power]);
 				}
 			}
 			
@@ -384,9 +384,9 @@ public class PipiController : CharacterController
 		speedValueTmp = speedValue * Time.deltaTime;
 		transform.position -= speedValueTmp;
 		
-		if (transform.position.y <= BUTTOM_Y)
+		if (transform.position.y <= BOTTOM_Y)
 		{
-			transform.position = new Vector3(transform.position.x,BUTTOM_Y,transform.position.z);
+			transform.position = new Vector3(transform.position.x,BOTTOM_Y,transform.position.z);
 			
 			// Random.Range with ints excludes the upper bound, so this picks one of states 2..5
 			// (walk or run, either way) and never a fly state.

@@ -33,7 +33,7 @@ public class PuttyController : CharacterController
 
 	private const int STEP3 = 2;
 
-	private const float BUTTOM_Y = 0.286737f;
+	private const float BOTTOM_Y = 0.286737f;
 
 
 	private const float timeMax = 0.2f;
@@ -196,10 +196,10 @@ public class PuttyController : CharacterController
 
 			if(effect != null)
 			{
-				ScoreEffect setInfo = effect.GetComponent<ScoreEffect>();
-				if(setInfo != null)
+				ScoreEffect scoreLabel = effect.GetComponent<ScoreEffect>();
+				if(scoreLabel != null)
 				{
-					setInfo.setInfo(scores[power]);
+					scoreLabel.setInfo(scores[power]);
 				}
 			}
 			
@@ -362,9 +362,9 @@ public class PuttyController : CharacterController
 		speedValueTmp = speedValue * Time.deltaTime;
 		transform.position -= speedValueTmp;
 		
-		if (transform.position.y <= BUTTOM_Y)
+		if (transform.position.y <= BOTTOM_Y)
 		{
-			transform.position = new Vector3(transform.position.x,BUTTOM_Y,transform.position.z);
+			transform.position = new Vector3(transform.position.x,BOTTOM_Y,transform.position.z);
 			
 			// The int range excludes its upper bound, so only walk or run states 2..5 are chosen.
 			int direction = Random.Range(STATE_WALK_RIGHT,STATE_FLY_RIGHT);
