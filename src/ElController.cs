@@ -330,8 +330,7 @@ public class ElController : CharacterController {
 			transform.position = new Vector3(transform.position.x, BOTTOM_Y, transform.position.z);
 
 			// Upper bound is exclusive, so +1 picks one of the four walk and run states (2 to 5).
-			int randomN = Random.Range(STATE_WALK_RIGHT, STATE_RUN_LEFT + 1);
-			setAniState(randomN);
+			setAniState(Random.Range(STATE_WALK_RIGHT, STATE_RUN_LEFT + 1));
 		}
 	}
 	
@@ -440,8 +439,7 @@ public class ElController : CharacterController {
 		case STATE_FLY_RIGHT:
 		case STATE_FLY_LEFT:
 			// 배경 소리
-			int randomN = Random.Range(0, 3);
-			switch(randomN){
+			switch(Random.Range(0, 3)){
 			case 0:
 				soundManager.playEffect(20);
 				break;
