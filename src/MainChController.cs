@@ -112,7 +112,7 @@ public class MainChController : MonoBehaviour
 			
 			// Integer Range excludes the maximum, so it picks 1 to 4: dance, success, jump or
 			// tripping; never slice.
-			setAniState ((int)Random.Range(ANI_DANCE, ANI_SLICE));
+			setAniState (Random.Range(ANI_DANCE, ANI_SLICE));
 		}
 	}
 	
@@ -220,7 +220,7 @@ public class MainChController : MonoBehaviour
 	}
 	
 	public void processPlay(){
-		setAniState (0);
+		setAniState (ANI_IDLE);
 	}
 	
 	public void playSuccessAni(){
