@@ -9,7 +9,7 @@ public class ScoreEffect : MonoBehaviour
 	private const string className = "ScoreEffect";
 
 	private tk2dSprite sprite;
-	private bool flag;
+	private bool fading;
 	
 	/// <summary>
 	/// Subtracting this every frame takes alpha down by 1 per second, leaving RGB unchanged; at 1 s
@@ -33,13 +33,13 @@ public class ScoreEffect : MonoBehaviour
 		// The shake's completion, after 1 s, destroys the object; the move runs the same length.
 		iTween.ShakeScale(this.gameObject, iTween.Hash("x",0.1f,"y",0.1f,"time",1.0f,"delay",0,"onComplete","moveComplete","onCompleteParams",""+1));
 		iTween.MoveAdd(this.gameObject,iTween.Hash("y", 0.6f,"easeType", "easeOutQuad","time",1f,"delay",0));	
-		flag = true;
+		fading = true;
 	}
 	
 	
 	private void Update () {
 	
-		if(sprite != null && flag)
+		if(sprite != null && fading)
 		{
 			sprite.color -= COLOR_SPEED*Time.deltaTime;
 		}
