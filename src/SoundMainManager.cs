@@ -78,7 +78,7 @@ public class SoundMainManager : MonoBehaviour {
 				// Resources.Load yields null for a missing clip, and the null is stored without a
 				// check.
 				audioClips[i,j] = Resources.Load (PATH_DS+SOUND_NAME[i,j]) as AudioClip;
-				Util.print (className, "path::" + "sound_dialog/" + SOUND_NAME[i,j]);
+				Util.print (className, "path::" + PATH_DS + SOUND_NAME[i,j]);
 			}
 		}
 		
