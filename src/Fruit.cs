@@ -348,8 +348,7 @@ public class Fruit : MonoBehaviour
             playFlag = true;
             // The int overload of Random.Range excludes the maximum, so this gives 0, 1 or 2, one
             // for each slice sound.
-            int ret = (int)Random.Range(0, 3);
-            switch (ret) {
+            switch (Random.Range(0, 3)) {
 
             case 0 :
                 // 効果音
@@ -424,11 +423,11 @@ public class Fruit : MonoBehaviour
         Util.print(className, "moveComplete()" + index);
 
         //移動に合わせて回転終了関数を管理する
-        int ret = int.Parse(index);   
+        int step = int.Parse(index);   
 
         // Both steps end the same way: after the short sideways push, the half eases down to y
         // -0.3, which is below guideLineY, so move() then removes it.
-        switch (ret) {
+        switch (step) {
         case STEP_RIGHT:
             iTween.MoveTo(gameObject, iTween.Hash("y", -0.3f, "easeType", "easeInSine", "time", 1, "delay", 0));
             break;
@@ -487,9 +486,9 @@ public class FruitInfo {
         this.type = fruitType;
     }
 
-    public FruitInfo(int category, Vector3 fruitPosit, int fruitId, int fruitType, int fruitRotaion, Vector3 fruitPower) {
+    public FruitInfo(int category, Vector3 fruitPosit, int fruitId, int fruitType, int fruitRotation, Vector3 fruitPower) {
         this.category = category;
-        this.rotation = fruitRotaion;
+        this.rotation = fruitRotation;
         this.power = fruitPower;
         this.posit = fruitPosit;
         this.id = fruitId;

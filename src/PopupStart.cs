@@ -35,8 +35,7 @@ public class PopupStart : MonoBehaviour
 	public void startPopup()
 	{
 		transform.position = showPosit;
-		int symbol = Random.Range(0,2);
-		switch(symbol)
+		switch(Random.Range(0,2))
 		{
 			case 0:
 				soundManager.playEffect(12);
