@@ -183,7 +183,7 @@ public class Bomb : MonoBehaviour {
 			// destroy and touchBomb run on every hit.
 			if(playFlag == false){
 				playFlag = true;
-				soundManager.playEffect(25);
+				soundManager.playEffect(SoundSliceManager.EFFECT_POOP2);
 			}
 			// Position is read after destroy; EnactiveBomb resets only rotation, so the position
 			// passed on is unchanged.

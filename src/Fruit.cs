@@ -352,17 +352,17 @@ public class Fruit : MonoBehaviour
 
             case 0 :
                 // 効果音
-                soundManager.playEffect(3);
+                soundManager.playEffect(SoundSliceManager.EFFECT_SHOOT_AB);
                 break;
 
             case 1 :
                 // 効果音
-                soundManager.playEffect(4);
+                soundManager.playEffect(SoundSliceManager.EFFECT_SHOOT_K);
                 break;
 
             case 2 :
                 // 効果音
-                soundManager.playEffect(5);
+                soundManager.playEffect(SoundSliceManager.EFFECT_SHOOT_SO);
                 break;
             }
 

@@ -42,7 +42,7 @@ public class PopupClear : MonoBehaviour
 	public void startPopup()
 	{
 		transform.position = showPosit;
-		soundManager.playEffect(13);
+		soundManager.playEffect(SoundSliceManager.EFFECT_GAMEOVER);
 		
 		// iTween passes onCompleteParams to itweenComplete as a string, so the step number is sent
 		// as text and parsed back.

@@ -38,10 +38,10 @@ public class PopupStart : MonoBehaviour
 		switch(Random.Range(0,2))
 		{
 			case 0:
-				soundManager.playEffect(12);
+				soundManager.playEffect(SoundSliceManager.EFFECT_LETSGO_VOICE);
 				break;
 			case 1:
-				soundManager.playEffect(10);
+				soundManager.playEffect(SoundSliceManager.EFFECT_READY_SET_GO);
 				break;
 		}
 		// The 2 s hide timer starts alongside the intro tweens, so it hides regardless of where
