@@ -84,9 +84,7 @@ public class GameLv1 : GameLv {
         // Spin of 90-359 degrees per second in a random direction.
         int tmpRot = Random.Range(0, 2) == 0 ? Random.Range(-360, -90) : Random.Range(90, 360);
 
-		FruitInfo info = null;
-
-		info = new FruitInfo (category, startPosits [randInt], Random.Range (0, Names.getNameNum (category)), 0, tmpRot, tmpPower);
+		FruitInfo info = new FruitInfo (category, startPosits [randInt], Random.Range (0, Names.getNameNum (category)), Fruit.NORMAL, tmpRot, tmpPower);
 
         Util.print(className , "count:" + count + ":chCount:" + chCount);
         // Exactly one fruit per round, the launch where count equals chCount, carries a character
@@ -94,7 +92,7 @@ public class GameLv1 : GameLv {
         if (score >= 0) {
             
             if (count == chCount) {
-                info.ChID = Random.Range(0, 3);
+                info.ChID = Random.Range(0, CharacterController.NUM);
             } else {
                 info.ChID = -1;
             }
@@ -190,16 +188,14 @@ public class GameLv2 : GameLv {
 
         }
 
-        FruitInfo info = null;
-
-        info = new FruitInfo(category, startPosits[randInt], Random.Range(0, Names.getNameNum(category)), 0, tmpRot, tmpPower);
+        FruitInfo info = new FruitInfo(category, startPosits[randInt], Random.Range(0, Names.getNameNum(category)), Fruit.NORMAL, tmpRot, tmpPower);
         // Points added when this fruit is sliced.
         info.Score = 2;
 
         if (score >= 0) {
             Util.print(className, "count:" + count + ":chCount:" + chCount);
             if ((count) == chCount) {
-                info.ChID = Random.Range(0, 3);
+                info.ChID = Random.Range(0, CharacterController.NUM);
             } else {
                 info.ChID = -1;
             }
@@ -321,9 +317,7 @@ public class GameLv3 : GameLv {
 
         }
 
-        FruitInfo info = null;
-
-        info = new FruitInfo(category, startPosits[randInt], Random.Range(0, Names.getNameNum(category)), 0, tmpRot, tmpPower);
+        FruitInfo info = new FruitInfo(category, startPosits[randInt], Random.Range(0, Names.getNameNum(category)), Fruit.NORMAL, tmpRot, tmpPower);
         // Level 3 fruit is worth 3 points; level 4 drops back to 2 and level 5 to the default of
         // 1.
         info.Score = 3;
@@ -331,7 +325,7 @@ public class GameLv3 : GameLv {
         if (score >= 0) {
             Util.print(className, "count:" + count + ":chCount:" + chCount);
             if ((count) == chCount) {
-                info.ChID = Random.Range(0, 3);
+                info.ChID = Random.Range(0, CharacterController.NUM);
             } else {
                 info.ChID = -1;
             }
@@ -451,15 +445,13 @@ public class GameLv4 : GameLv {
 
         }
 
-        FruitInfo info = null;
-
-        info = new FruitInfo(category, startPosits[randInt], Random.Range(0, Names.getNameNum(category)), 0, tmpRot, tmpPower);
+        FruitInfo info = new FruitInfo(category, startPosits[randInt], Random.Range(0, Names.getNameNum(category)), Fruit.NORMAL, tmpRot, tmpPower);
         info.Score = 2;
 
         if (score >= 0) {
             Util.print(className, "count:" + count + ":chCount:" + chCount);
             if ((count) == chCount) {
-                info.ChID = Random.Range(0, 3);
+                info.ChID = Random.Range(0, CharacterController.NUM);
             } else {
                 info.ChID = -1;
             }
@@ -581,16 +573,14 @@ public class GameLv5 : GameLv {
 
         }
 
-        FruitInfo info = null;
-
-        info = new FruitInfo(category, startPosits[randInt], Random.Range(0, Names.getNameNum(category)), 0, tmpRot, tmpPower);
+        FruitInfo info = new FruitInfo(category, startPosits[randInt], Random.Range(0, Names.getNameNum(category)), Fruit.NORMAL, tmpRot, tmpPower);
 
         if (score >= 0) {
             Util.print(className, "count:" + count + ":chCount:" + chCount);
             // Repeats every chCount launches. Example: chCount 10 gives characters at counts 0,
             // 10, 20 and so on.
             if ((count % chCount) == 0) {
-                info.ChID = Random.Range(0, 3);
+                info.ChID = Random.Range(0, CharacterController.NUM);
             } else {
                 info.ChID = -1;
             }
