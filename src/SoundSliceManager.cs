@@ -24,8 +24,8 @@ public class SoundSliceManager : MonoBehaviour{
     /** resource path */
     const string PATH                          = "sound/slice/";
     /// <summary>
-    /// Rows from index 5 on (start and clear) load from this folder instead of PATH. The i &gt;= 5
-    /// test in Start depends on that row order.
+    /// Rows from index 5 on (start and clear) load from this folder instead of PATH. The
+    /// i &gt;= SOUND_START test in Start depends on that row order.
     /// </summary>
     const string PATH_DS                       = "sound_dialog/";
 
@@ -87,20 +87,19 @@ public class SoundSliceManager : MonoBehaviour{
     /// <summary>
     /// The second dimension of 3 holds one clip per language column of SOUND_NAME: kr, us, ch.
     /// </summary>
-    public AudioClip[,] audioClips = new AudioClip[SOUND_NUM,3];
+    public AudioClip[,] audioClips = new AudioClip[SOUND_NUM,Def.LANG_NUM];
     AudioClip[] effectClips = new AudioClip[EFFECT_NUM];
     
     /// <summary>
-    /// The effect ids here only serve as array lengths. Sizes are fruit 18, vegetable 20, color 11,
-    /// shape 11, numbers 20 and alphabet 26, and each matching Name*.NAME array needs at least that
-    /// many entries.
+    /// One clip for each name of the matching Name*.NAME array: fruit 18, vegetable 20, color 11,
+    /// shape 11, numbers 20 and alphabet 26.
     /// </summary>
-    AudioClip[] fruitClips      = new AudioClip[EFFECT_OHYES2];
-    AudioClip[] vegetableClips  = new AudioClip[EFFECT_YE];
-    AudioClip[] colorClips      = new AudioClip[EFFECT_123GO];
-    AudioClip[] shapeClips      = new AudioClip[EFFECT_123GO];
-    AudioClip[] numbersClips    = new AudioClip[EFFECT_YE];
-    AudioClip[] alphabetClips   = new AudioClip[EFFECT_THROWPOOP2];
+    AudioClip[] fruitClips      = new AudioClip[NameFruit.NAME.Length];
+    AudioClip[] vegetableClips  = new AudioClip[NameVegetables.NAME.Length];
+    AudioClip[] colorClips      = new AudioClip[NameColor.NAME.Length];
+    AudioClip[] shapeClips      = new AudioClip[NameShape.NAME.Length];
+    AudioClip[] numbersClips    = new AudioClip[NameNumbers.NAME.Length];
+    AudioClip[] alphabetClips   = new AudioClip[NameAlphabet.NAME.Length];
     
     /** 초기화 */
     public void init() {
@@ -122,10 +121,10 @@ public class SoundSliceManager : MonoBehaviour{
         Util.print(className, "audioclips::" + audioClips.Length + ":SOUND_NAME:" + SOUND_NAME.Length);
 	    /** 사운드를 로드한다 */
 	    for(int i = 0; i < SOUND_NUM; i++) {
-	        for(int j = 0; j < 3; j++) {
+	        for(int j = 0; j < Def.LANG_NUM; j++) {
                 // Rows 5 and 6 (SOUND_START, SOUND_CLEAR) are dialog clips stored under PATH_DS.
                 // Adding rows means keeping them after the fruit rows.
-                if(i >= 5) {
+                if(i >= SOUND_START) {
                     audioClips[i,j] = Resources.Load(PATH_DS + SOUND_NAME[i,j]) as AudioClip;
                     Util.print(className, "path::sound_dialog/" + SOUND_NAME[i,j]);
                 } else {
@@ -145,31 +144,31 @@ public class SoundSliceManager : MonoBehaviour{
 	    }
 	    
 	    /** 과일 이름을 로드한다 */
-        for(int i = 0; i < EFFECT_OHYES2; i++) {
+        for(int i = 0; i < NameFruit.NAME.Length; i++) {
             fruitClips[i] = Resources.Load("sound/slice_fruit/" + NameFruit.NAME[i]) as AudioClip;
 	    }
 	    /** 야채 이름을 로드한다 */
-	    for(int i = 0; i < EFFECT_YE; i++) {
+	    for(int i = 0; i < NameVegetables.NAME.Length; i++) {
 	        vegetableClips[i] = Resources.Load("sound/slice_vegetable/" + NameVegetables.NAME[i]) as AudioClip;
 	    }
 	    
 	    /** 색깔 이름을 로드한다 */
-	    for(int i = 0; i < EFFECT_123GO; i++) {
+	    for(int i = 0; i < NameColor.NAME.Length; i++) {
 	        colorClips[i] = Resources.Load("sound/slice_color/" + NameColor.NAME[i]) as AudioClip;
 	    }
 	    
 	    /** 도형 이름을 로드한다 */
-	    for(int i = 0; i < EFFECT_123GO; i++) {
+	    for(int i = 0; i < NameShape.NAME.Length; i++) {
 	        shapeClips[i] = Resources.Load("sound/slice_shape/" + NameShape.NAME[i]) as AudioClip;
 	    }
 	    
 	    /** 숫자 이름을 로드한다 */
-        for(int i = 0; i < EFFECT_YE; i++) {
+        for(int i = 0; i < NameNumbers.NAME.Length; i++) {
             numbersClips[i] = Resources.Load("sound/slice_numbers/" + NameNumbers.NAME[i]) as AudioClip;
         }
 
 	    /** 알파벳 이름을 로드한다 */
-        for(int i = 0; i < EFFECT_THROWPOOP2; i++) {
+        for(int i = 0; i < NameAlphabet.NAME.Length; i++) {
             alphabetClips[i] = Resources.Load("sound/slice_alphabet/" + NameAlphabet.NAME[i]) as AudioClip;
         }
 	}
