@@ -103,7 +103,7 @@ public class MsgPopup : MonoBehaviour {
 		GameObject buttonBuy = GameObject.Find("ButtonBuy");
 		if(buttonBuy != null){
 			print(className,"buttonBuy refresh");
-			ButtonBuyController bc = buttonBuy.GetComponent<ButtonBuyController>() as ButtonBuyController;
+			ButtonBuyController bc = buttonBuy.GetComponent<ButtonBuyController>();
 			if(bc != null){
 				bc.refreshButtonBuy();
 			}

@@ -264,12 +264,12 @@ public class PopupController : MonoBehaviour {
     
     // i steps by 2 and each pass fills a pair, so shakeNum must be even and no larger than the
     // shakes array. Each pair is a nudge up and then down, and the pairs get smaller: i=0 gives
-    // +0.025 then -0.025, and i=2 gives about ±0.0083. The down value uses a literal 0.05, so a
-    // pair cancels out only while shakePower is 0.05.
+    // +0.025 then -0.025, and i=2 gives about ±0.0083. Both values use shakePower, so each pair
+    // cancels out.
     for(int i=0; i<shakeNum; i+=2)
     {
       shakes[i] = new Vector3(0f, shakePower/((i+1)*2), 0f);
-      shakes[i+1] = new Vector3(0f, -0.05f/((i+1)*2), 0f);
+      shakes[i+1] = new Vector3(0f, -shakePower/((i+1)*2), 0f);
     }
     
     // Start hidden at positHide with the sprite off. startPopup relies on this because it never
@@ -290,7 +290,7 @@ public class PopupController : MonoBehaviour {
   
   private const float shakePower=0.05f;
   private const int shakeNum=20;
-  Vector3[] shakes=new Vector3[20]; 
+  Vector3[] shakes=new Vector3[shakeNum]; 
   int indexShakes=0;
   void Update () 
   {
@@ -375,9 +375,7 @@ public class PopupController : MonoBehaviour {
     
     // If logged in, post the screenshot now. If not, only init runs, and the chain from
     // twitterInitializedEvent logs in and posts.
-    bool twitterLogined = TwitterAndroid.isLoggedIn();
-  
-    if( twitterLogined )
+    if( TwitterAndroid.isLoggedIn() )
     {
       Texture2D t = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
       t.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0, false);
