@@ -153,25 +153,25 @@ public class GameData : MonoBehaviour
             temp.name = "bgSoundPlay";
         }
 
-        // leng shifts the voice columns: 1 gives 5, so TOMMY 6 reads column 11; 2 gives 7, so
-        // column 13. Other values leave it at 0.
+        // languageColumnShift moves the voice columns: 1 gives 5, so TOMMY 6 reads column 11; 2
+        // gives 7, so column 13. Other values leave it at 0.
         if (PlayerPrefs.HasKey("lenguage"))
         {
-            int tempinteger = PlayerPrefs.GetInt("lenguage");
-            Debug.Log("lenguage  " + tempinteger);
-            if (tempinteger == 1)
+            int language = PlayerPrefs.GetInt("lenguage");
+            Debug.Log("lenguage  " + language);
+            if (language == 1)
             {
-                leng = 5;
+                languageColumnShift = 5;
             }
-            else if (tempinteger == 2)
+            else if (language == 2)
             {
-                leng = 7;
+                languageColumnShift = 7;
             }
         }
         setBgSprite();
     }
 
-    int leng;
+    int languageColumnShift;
 
     /// <summary>
     /// Finds the row for the loaded level and applies its settings. If no row matches, nothing is
@@ -180,11 +180,11 @@ public class GameData : MonoBehaviour
     public void setBgSprite()
     {
         Util.print(className, "setBgSprite");
-        string currentLeveName = "re";
-        UIControl prefab = GetComponent<UIControl>();
-        GameObject sprite1 = GameObject.Find("SpriteBackward");
-        GameObject sprite2 = GameObject.Find("SpriteForward");
-        FxPlay fsPlay = GameObject.Find("FxSound").GetComponent<FxPlay>();
+        string currentLevelName = "re";
+        UIControl uiControl = GetComponent<UIControl>();
+        GameObject spriteBackward = GameObject.Find("SpriteBackward");
+        GameObject spriteForward = GameObject.Find("SpriteForward");
+        FxPlay fxPlay = GameObject.Find("FxSound").GetComponent<FxPlay>();
         FxPlay dialogPlay = GameObject.Find("DialogSound").GetComponent<FxPlay>();
 
 
@@ -194,11 +194,11 @@ public class GameData : MonoBehaviour
         }
 
 
-        currentLeveName = Application.loadedLevelName;
+        currentLevelName = Application.loadedLevelName;
         for (int i = 0; i < sceneList.GetLength(0); i++)
         {
-            Util.print(className, "loadedLevelName::" + currentLeveName + ":sceneList:" + sceneList[i, 0]);
-            if (currentLeveName.Equals(sceneList[i, 0]))
+            Util.print(className, "loadedLevelName::" + currentLevelName + ":sceneList:" + sceneList[i, SCENE]);
+            if (currentLevelName.Equals(sceneList[i, SCENE]))
             {
                 string forward;
                 string forwardScene;
@@ -206,64 +206,64 @@ public class GameData : MonoBehaviour
                 // use the next row's name with their own column 2.
                 if (i > (sceneList.GetLength(0) - 2))
                 {
-                    forward = sceneList[0, 0];
-                    forwardScene = sceneList[0, 2];
+                    forward = sceneList[0, SCENE];
+                    forwardScene = sceneList[0, FORWARD];
                 }
                 else
                 {
-                    forward = sceneList[i + 1, 0];
-                    forwardScene = sceneList[i, 2];
+                    forward = sceneList[i + 1, SCENE];
+                    forwardScene = sceneList[i, FORWARD];
                 }
 
-                prefab.foward = forward;
+                uiControl.foward = forward;
                 // The first row's back target is itself.
                 int tempBack = i - 1;
                 if (tempBack < 0)
                 {
                     tempBack = 0;
                 }
-                prefab.back = sceneList[tempBack, 0];
+                uiControl.back = sceneList[tempBack, SCENE];
 
-                prefab.currentName = sceneList[i, 0];
+                uiControl.currentName = sceneList[i, SCENE];
 
-                sceneInfo = sceneList[tempBack, 0] + " <-" + sceneList[i, 0] + "-> " + forward;
+                sceneInfo = sceneList[tempBack, SCENE] + " <-" + sceneList[i, SCENE] + "-> " + forward;
 
-                if (sprite2 != null)
+                if (spriteForward != null)
                 {
-                    TouchNext temp = sprite2.GetComponent<TouchNext>();
-                    temp.target = forward;
-                    temp.targetTouchNext = forwardScene;
+                    TouchNext touchNext = spriteForward.GetComponent<TouchNext>();
+                    touchNext.target = forward;
+                    touchNext.targetTouchNext = forwardScene;
                 }
-                if (sprite1 != null)
+                if (spriteBackward != null)
                 {
-                    TouchNext temp = sprite1.GetComponent<TouchNext>();
-                    temp.target = sceneList[tempBack, 0];
-                    temp.targetTouchNext = sceneList[i, 1];
+                    TouchNext touchNext = spriteBackward.GetComponent<TouchNext>();
+                    touchNext.target = sceneList[tempBack, SCENE];
+                    touchNext.targetTouchNext = sceneList[i, BACK];
                 }
 
 
                 //back스프라이트 보이고 안보히는 처리			
-                if (sceneList[i, 1].Equals(""))
+                if (sceneList[i, BACK].Equals(""))
                 {
                 }
                 else
                 {
-                    if (sprite1 != null)
+                    if (spriteBackward != null)
                     {
-                        sprite1.renderer.enabled = true;
-                        sprite1.collider.enabled = true;
+                        spriteBackward.renderer.enabled = true;
+                        spriteBackward.collider.enabled = true;
                     }
                 }
 
                 //배경이미지처리
-                if (sceneList[i, 4].Equals(""))
+                if (sceneList[i, BGNAME].Equals(""))
                 {
-                    prefab.spriteBg.renderer.enabled = false;
+                    uiControl.spriteBg.renderer.enabled = false;
                 }
                 else
                 {
-                    spriteName = sceneList[i, 4];
-                    prefab.spriteBg.renderer.enabled = true;
+                    spriteName = sceneList[i, BGNAME];
+                    uiControl.spriteBg.renderer.enabled = true;
 
 
                 }
@@ -277,14 +277,14 @@ public class GameData : MonoBehaviour
                 }
                 else
                 {
-                    fsPlay.PlayClip(sceneList[i, FXSOUND]);
+                    fxPlay.PlayClip(sceneList[i, FXSOUND]);
                 }
 
                 //대사
                 Util.print(className, "test:1:");
                 // Gender 2 uses the Sunny column if it is filled; every other value, and an empty
                 // Sunny column, falls back to Tommy.
-                if (sceneList[i, TOMMY + leng].Equals(""))
+                if (sceneList[i, TOMMY + languageColumnShift].Equals(""))
                 {
 
                 }
@@ -292,17 +292,17 @@ public class GameData : MonoBehaviour
                 {
                     if (gender != 2)
                     {
-                        dialogPlay.PlayClip(sceneList[i, TOMMY + leng]);
+                        dialogPlay.PlayClip(sceneList[i, TOMMY + languageColumnShift]);
                     }
                     else
                     {
-                        if (sceneList[i, (SUNNY + leng)].Equals(""))
+                        if (sceneList[i, (SUNNY + languageColumnShift)].Equals(""))
                         {
-                            dialogPlay.PlayClip(sceneList[i, (TOMMY + leng)]);
+                            dialogPlay.PlayClip(sceneList[i, (TOMMY + languageColumnShift)]);
                         }
                         else
                         {
-                            dialogPlay.PlayClip(sceneList[i, (SUNNY + leng)]);
+                            dialogPlay.PlayClip(sceneList[i, (SUNNY + languageColumnShift)]);
                         }
                     }
 
@@ -316,7 +316,7 @@ public class GameData : MonoBehaviour
                 // kept; on other devices a leftover copy is destroyed.
                 if (iphone)
                 {
-                    if (sceneList[i, 8].Equals("1") && !GameObject.Find("Shutter(Clone)"))
+                    if (sceneList[i, SHUTTER].Equals("1") && !GameObject.Find("Shutter(Clone)"))
                     {
                         Instantiate(shutter);
                         Debug.Log(Screen.height);
@@ -332,16 +332,16 @@ public class GameData : MonoBehaviour
                 // Unity's null check on Equals also catches a destroyed object.
                 if (!bgSound.Equals(null))
                 {
-                    string temp1 = sceneList[i, 9];
+                    string bgClipPath = sceneList[i, BGSOUND];
 
-                    if (temp1.Equals(""))
+                    if (bgClipPath.Equals(""))
                     {
                     }
                     else
                     {
-                        Util.print(className, "test:31:" + temp1);
-                        AudioClip tempClip = Resources.Load(temp1) as AudioClip;
-                        Util.print(className, "test:32:" + temp1);
+                        Util.print(className, "test:31:" + bgClipPath);
+                        AudioClip tempClip = Resources.Load(bgClipPath) as AudioClip;
+                        Util.print(className, "test:32:" + bgClipPath);
                         if (tempClip != null)
                         {
                             Util.print(className, "test:33:" + tempClip.name);
@@ -388,8 +388,7 @@ public class GameData : MonoBehaviour
             {
                 if (autoLoad && loadNextCount)
                 {
-                    TouchNext temp = GameObject.Find("SpriteForward").GetComponent<TouchNext>();
-                    Application.LoadLevelAsync(temp.target);
+                    Application.LoadLevelAsync(GameObject.Find("SpriteForward").GetComponent<TouchNext>().target);
                     loadNextCount = false;
                 }
 
@@ -400,8 +399,7 @@ public class GameData : MonoBehaviour
         //back키 확인
         if (Input.GetKeyDown(KeyCode.Escape))
         {
-            string currentLevelName = Application.loadedLevelName;
-            if (currentLevelName.Equals(mainScene))
+            if (Application.loadedLevelName.Equals(mainScene))
             {
                 Application.Quit();
             }
@@ -434,16 +432,16 @@ public class GameData : MonoBehaviour
     //android 추가부분 end---
 
     public void checkBanner(){
-        GameObject temp1 = GameObject.Find("AdMobAndroidEventListener(Clone)");
-        GameObject temp2 = GameObject.Find("AdMobAndroidBanner(Clone)");
-        GameObject temp3 = GameObject.Find("AdMobAndroidManager");
-        if(temp1 == null){
+        GameObject eventListener = GameObject.Find("AdMobAndroidEventListener(Clone)");
+        GameObject banner = GameObject.Find("AdMobAndroidBanner(Clone)");
+        GameObject manager = GameObject.Find("AdMobAndroidManager");
+        if(eventListener == null){
             Instantiate(adMobAndroidEventListener, adMobAndroidEventListener.transform.position, Quaternion.identity);
         }
-        if(temp3 == null){
+        if(manager == null){
             Instantiate(adMobAndroidManager, adMobAndroidManager.transform.position, Quaternion.identity);
         }
-        if(temp2 == null){
+        if(banner == null){
             Instantiate(adMobAndroidBanner, adMobAndroidBanner.transform.position, Quaternion.identity);
         }
     }
