@@ -92,8 +92,7 @@ public class Def{
     /// </summary>
     public static int getCategory()
     {
-        int result = CATEGORY_FRUIT;
-        result = PlayerPrefs.GetInt("category", CATEGORY_FRUIT);
+        int result = PlayerPrefs.GetInt("category", CATEGORY_FRUIT);
 
         Util.print(className, "getCategory" + result);
         return result;
@@ -131,11 +130,7 @@ public class Def{
 	/// Gives 0 when no best score was saved.
 	/// </summary>
 	public static int getBestScore(){
-		int result = 0;
-
-		result = PlayerPrefs.GetInt(BEST_SCORE, 0);
-	
-		return result;
+		return PlayerPrefs.GetInt(BEST_SCORE, 0);
 	}
 	public static void setBestScore(int score){
 		PlayerPrefs.SetInt(BEST_SCORE, score);

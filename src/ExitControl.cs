@@ -8,11 +8,8 @@ public class ExitControl : MonoBehaviour {
     public GameObject exitButton;
 
 	void Start () {
-        bool isVisible = false;
          // The button is always shown.
-         isVisible = true;
-
-         exitButton.SetActiveRecursively(isVisible);
+         exitButton.SetActiveRecursively(true);
 	}
 	
     public void ExitApplication(){

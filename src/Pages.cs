@@ -53,8 +53,7 @@ public class Pages : MonoBehaviour {
 
     void OnMouseDown()
     {
-        bool go = true;
-        actionLoad(go);
+        actionLoad(true);
     }
     /// <summary>
     /// isSuccess never turns true, so every child renderer gets hidden.
@@ -83,8 +82,7 @@ public class Pages : MonoBehaviour {
 			ray = cam.ScreenPointToRay(Input.GetTouch(0).position);
 			if(Input.GetTouch(0).phase == TouchPhase.Began && Physics.Raycast(ray, out hit)){
 				if(hit.collider.name == this.name){
-                    bool go = true;
-					actionLoad(go);
+					actionLoad(true);
 				}
 				
 			}
@@ -124,7 +122,6 @@ public class Pages : MonoBehaviour {
     {
         // The wait lets the 0.2 s shake play before the scene loads.
         yield return new WaitForSeconds(0.2f);
-        TouchNext tn =this.gameObject.GetComponent<TouchNext>();
-        tn.LoadScene(page[number]);
+        this.gameObject.GetComponent<TouchNext>().LoadScene(page[number]);
     }
 }
