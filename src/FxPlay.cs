@@ -7,9 +7,8 @@ public class FxPlay : MonoBehaviour {
 	/// playing there.
 	/// </summary>
 	public void PlayClip( string clipName ){
-		AudioSource Fs = this.gameObject.GetComponent<AudioSource>();
-		AudioClip fx = Resources.Load(clipName) as AudioClip;
-		Fs.clip = fx;
-		Fs.Play();
+		AudioSource source = this.gameObject.GetComponent<AudioSource>();
+		source.clip = Resources.Load(clipName) as AudioClip;
+		source.Play();
 	}		
 }

@@ -24,9 +24,9 @@ public class MarketLinkButton : MonoBehaviour{
 
 	
 		if(linkAppName.Length == 0){
-			tk2dButton temp = GetComponent<tk2dButton>();
-			if(temp != null) 
-				temp.enabled = false;
+			tk2dButton button = GetComponent<tk2dButton>();
+			if(button != null) 
+				button.enabled = false;
 		}
 		else{
 			gameObject.SetActiveRecursively (true);
