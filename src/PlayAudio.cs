@@ -24,17 +24,17 @@ public class PlayAudio : MonoBehaviour {
 	private void PlayClipIs(int _idx){
 		if(_idx == 0){
 			switch (lang) {
-			case 0:
+			case Def.LANG_KOREA:
 				if (sound[_idx].audio.clip != null) {
 					sound [_idx].audio.Play ();
 				}
 				break;
-			case 1:
+			case Def.LANG_USA:
 				if (soundHello[0].audio.clip != null) {
 					soundHello [0].audio.Play ();
 				}
 				break;
-			case 2:
+			case Def.LANG_CHINA:
 				if (soundHello[1].audio.clip != null) {
 					soundHello [1].audio.Play ();
 				}
