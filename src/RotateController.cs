@@ -12,17 +12,17 @@ public class RotateController : MonoBehaviour {
 	public float rotateValue;
 	public GameObject particle;
 
-	private bool flag;
+	private bool fastMode;
 	
 	private RaycastHit hit;
 	
 	void Start () {
-		flag = false;
+		fastMode = false;
 	}
 
 	void Update () {
-		// flag doubles the speed: with rotateValue 90 it turns 180 degrees a second instead of 90.
-		if(flag){
+		// fastMode doubles the speed: with rotateValue 90 it turns 180 degrees a second instead of 90.
+		if(fastMode){
 			transform.Rotate(0, 0, rotateValue * Time.deltaTime * 2);		
 		}else{
 			transform.Rotate(0, 0, rotateValue * Time.deltaTime);		
@@ -62,25 +62,25 @@ public class RotateController : MonoBehaviour {
 		if(hit.collider.gameObject.transform.Equals(transform)){
 			
 			// Leaving fast mode sets emission back to 30 with random rotation; entering it sets 10
-			// without. These match emissionValue2 and emissionValue1.
-			if(flag){
+			// without.
+			if(fastMode){
 				
 				if(particle != null){
-					particle.particleEmitter.minEmission = 30;
-					particle.particleEmitter.maxEmission = 30;
+					particle.particleEmitter.minEmission = emissionValue2;
+					particle.particleEmitter.maxEmission = emissionValue2;
 					particle.particleEmitter.rndRotation = true;
 				}
 				
-				flag = false;
+				fastMode = false;
 			}else{
 				
 				if(particle != null){
-					particle.particleEmitter.minEmission = 10;
-					particle.particleEmitter.maxEmission = 10;
+					particle.particleEmitter.minEmission = emissionValue1;
+					particle.particleEmitter.maxEmission = emissionValue1;
 					particle.particleEmitter.rndRotation = false;
 				}
 				
-				flag = true;
+				fastMode = true;
 			}
 		}
 	}
