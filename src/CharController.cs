@@ -39,10 +39,10 @@ public class CharController : MonoBehaviour {
 			}
 		}
 
-		Vector3 bb = transform.position;
+		Vector3 pos = transform.position;
 		// Pins the body to z = 0, keeping play in the 2D plane.
-		bb.z = 0f;
-		transform.position = bb;
+		pos.z = 0f;
+		transform.position = pos;
 	}
 	
 	void OnCollisionStay(Collision collisionInfo) {

@@ -106,33 +106,33 @@ public class ChickenMove0207 : MonoBehaviour
 	}
 	
 	private IEnumerator shake(){
-		bool flag = true;
+		bool keepShaking = true;
 		
-		while (flag) {
+		while (keepShaking) {
 			yield return new WaitForSeconds(1f);
 			if (boxes != null && boxes.Length > 0) {
-				int tmpIndex = 0;
-				bool check = false;
+				int foundIndex = 0;
+				bool found = false;
 				
 				// Scan wraps round from indexBox, so boxes wobble in rotating order; e.g. 3 boxes
 				// from 2 checks 2, 0, 1.
 				for(int i=indexBox; i<indexBox+boxes.Length; i++){
 					if(shakes[i%boxes.Length]){
-						tmpIndex = i%boxes.Length;
-						check = true;
+						foundIndex = i%boxes.Length;
+						found = true;
 						break;
 					}
 				}
 
-				if(check){
-					indexBox = tmpIndex;
+				if(found){
+					indexBox = foundIndex;
 					iTween.ShakePosition(boxes[indexBox],iTween.Hash("x", 0.04f, "y", 0.02f, "time", 0.5f));
 					// Next search starts after the box just shaken, so one box does not repeat
 					// while others wait.
 					indexBox = (indexBox+1)%boxes.Length;
 				}else{
 					// Ends the coroutine once every box has been touched.
-					flag = false;
+					keepShaking = false;
 				}
 			}
 			

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class StandOnOff : MonoBehaviour {
 	public bool stand = true;
-	private Vector3 aa1 = new Vector3();
+	private Vector3 dark1Origin = new Vector3();
 	private RaycastHit hit;
 	private Ray ray;
 	public Transform dark1;
@@ -64,12 +64,12 @@ public class StandOnOff : MonoBehaviour {
 	}
 
 	private void setDark(){
-		// Toggles between light and dark; aa1 keeps the position before the shift so the second
+		// Toggles between light and dark; dark1Origin keeps the position before the shift so the second
 		// tap can restore it exactly.
 		if(stand){
-			aa1 = dark1.position;
+			dark1Origin = dark1.position;
 			// Shifts dark1 by ten units in x and slightly toward the camera.
-			dark1.position = new Vector3(-10f,0f,-0.1f)+aa1;
+			dark1.position = new Vector3(-10f,0f,-0.1f)+dark1Origin;
 			stand = false;
 			tom.animation.Play("t0407a");
 			mylight.light.intensity = 0f;
@@ -83,7 +83,7 @@ public class StandOnOff : MonoBehaviour {
 				pointLight.SetActiveRecursively(true);
 			}
 		}else{
-			dark1.position = aa1;
+			dark1.position = dark1Origin;
 			tom.animation.CrossFade("t0407b");
 			stand = true;
 			mylight.light.intensity = 1f;
