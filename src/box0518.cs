@@ -5,7 +5,7 @@ public class box0518 : MonoBehaviour
 {
 	public Transform[] hidePoint;
 	GameObject tommy;
-	bool loadNextCount = true;
+	bool canLoadNext = true;
 
 	void Start()
 	{
@@ -22,15 +22,15 @@ public class box0518 : MonoBehaviour
 		RaycastHit hit;
 		if (Physics.Raycast(transform.position, -Vector3.forward, out hit, 100))
 		{
-			if (hit.collider.tag == "CubeScreen" && loadNextCount)
+			if (hit.collider.tag == "CubeScreen" && canLoadNext)
 			{
 				tommy.animation.Play("t0504");
 				GameObject.Find("GameSound").audio.Stop();
 				audio.Play();				
-				StartCoroutine(LoadNectScene0207());
+				StartCoroutine(LoadNextScene0207());
 				// Guards against repeated hits on later frames starting more loads and replaying
 				// sounds.
-				loadNextCount = false;
+				canLoadNext = false;
 			}
 		}
 	}
@@ -42,7 +42,7 @@ public class box0518 : MonoBehaviour
 		Gizmos.DrawRay(transform.position, direction);
 	}
 
-	IEnumerator LoadNectScene0207()
+	IEnumerator LoadNextScene0207()
 	{
 		// Shorter wait than the plain box scene before loading the target of SpriteForward.
 		yield return new WaitForSeconds(2.5f);

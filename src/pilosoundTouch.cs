@@ -6,7 +6,7 @@ public class pilosoundTouch : MonoBehaviour {
 	private Ray ray;
 	private Camera cam;
 	private float soundTime = 0f;
-	private bool soundFlag = false;
+	private bool timerRunning = false;
 
 	public float soundPlayTime = 10f;
 	// Use this for initialization
@@ -14,7 +14,7 @@ public class pilosoundTouch : MonoBehaviour {
 		cam = Camera.mainCamera;
 	}
 	void OnMouseDown(){
-		setDark();
+		playSound();
 	}
 	// Update is called once per frame
 	void Update () {
@@ -25,33 +25,33 @@ public class pilosoundTouch : MonoBehaviour {
 					// Matches by object name, so two objects with the same name would both react
 					// to one tap.
 					if(hit.collider.name == this.name){
-						setDark();
+						playSound();
 					}
 				}
 			}
 		}
 
-		if(soundFlag){
+		if(timerRunning){
 			soundTime += Time.deltaTime;
-			// Once the first tap sets soundFlag, the next scene loads after soundPlayTime seconds.
+			// Once the first tap sets timerRunning, the next scene loads after soundPlayTime seconds.
 			// The timer resets but the flag stays set, so loading is requested again after each
 			// later interval.
 			if(soundTime >= soundPlayTime){
 				soundTime = 0f;
-				StartCoroutine(LoadNectScene());
+				StartCoroutine(LoadNextScene());
 			}
 		}
 	}
 
-	private void setDark(){
+	private void playSound(){
 		// Further taps replay the sound but do not restart the timer.
-		if(!soundFlag){
-			soundFlag = true;
+		if(!timerRunning){
+			timerRunning = true;
 		}
 		audio.Play();
 	}
 
-	IEnumerator LoadNectScene()
+	IEnumerator LoadNextScene()
 	{
 		yield return new WaitForSeconds(0.1f);
 		TouchNext tn = GameObject.Find("SpriteForward").GetComponent<TouchNext>();
