@@ -12,7 +12,7 @@ public class CameraAnimationSelect : MonoBehaviour {
 	void Start () {
 		// Exact float equality: only a 5:4 ratio, for example 1280x1024, gets ipadAnimation; every
 		// other ratio gets androidAnimation.
-		if(((float)Screen.width/(float)Screen.height) == 1.25f){
+		if(((float)Screen.width/Screen.height) == 1.25f){
 			//ipad
 			gameObject.animation.clip = ipadAnimation;
 			animation.Play();

@@ -57,7 +57,7 @@ public class MusicNoteController : MonoBehaviour
 		{
 			//touch pop controle ~!
 			Touch touch = Input.GetTouch(0);
-			Ray ray = Camera.main.ScreenPointToRay((Vector3)touch.position);
+			Ray ray = Camera.main.ScreenPointToRay(touch.position);
 			RaycastHit hit = new RaycastHit();
 			
 			// Physics.Raycast hits only 3D colliders within 100 units, so a note needs one to be
