@@ -30,9 +30,7 @@ public class TouchMe : MonoBehaviour {
     {
         this.gameObject.renderer.enabled = true;
 
-        TouchNext tn = this.gameObject.GetComponent<TouchNext>();
-
-        tn.LoadScene();
+        this.gameObject.GetComponent<TouchNext>().LoadScene();
     }
 
 	// Update is called once per frame

@@ -11,8 +11,7 @@ public class box0518 : MonoBehaviour
 	{
 		tommy = GameObject.Find("TS");		
 		// Picks one hide point at random; an empty hidePoint array would throw.
-		int num = Random.Range(0, hidePoint.Length);
-		transform.position = hidePoint[num].position;
+		transform.position = hidePoint[Random.Range(0, hidePoint.Length)].position;
 		// Stopped at start so the "t0504" animation only plays once the box is found.
 		tommy.animation.Stop();
 	}
@@ -46,7 +45,6 @@ public class box0518 : MonoBehaviour
 	{
 		// Shorter wait than the plain box scene before loading the target of SpriteForward.
 		yield return new WaitForSeconds(2.5f);
-		TouchNext tn = GameObject.Find("SpriteForward").GetComponent<TouchNext>();
-		Application.LoadLevelAsync(tn.target);
+		Application.LoadLevelAsync(GameObject.Find("SpriteForward").GetComponent<TouchNext>().target);
 	}
 }

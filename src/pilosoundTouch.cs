@@ -54,7 +54,6 @@ public class pilosoundTouch : MonoBehaviour {
 	IEnumerator LoadNextScene()
 	{
 		yield return new WaitForSeconds(0.1f);
-		TouchNext tn = GameObject.Find("SpriteForward").GetComponent<TouchNext>();
-		Application.LoadLevelAsync(tn.target);
+		Application.LoadLevelAsync(GameObject.Find("SpriteForward").GetComponent<TouchNext>().target);
 	}
 }
