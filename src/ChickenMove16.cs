@@ -42,7 +42,7 @@ public class ChickenMove16 : MonoBehaviour {
 	}
 	
 	// Update is called once per frame
-	bool count1 = true;
+	bool canLoadNext = true;
 	void Update () {
 		if(Input.touchCount>0) {
 			Touch t = Input.GetTouch(0);
@@ -55,7 +55,7 @@ public class ChickenMove16 : MonoBehaviour {
 						// the first touch.
 						curMousePos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x , Input.mousePosition.y , -1)) - transform.position;
 						Debug.Log(hit.collider);
-						chicken = (GameObject) hit.collider.gameObject;
+						chicken = hit.collider.gameObject;
 						chicken.audio.Play();
 						setParticle(chicken,true);
 					}
@@ -104,7 +104,7 @@ public class ChickenMove16 : MonoBehaviour {
 			RaycastHit hit;
 			if(!Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition),out hit,100))
 				return;
-			chicken = (GameObject) hit.collider.gameObject;
+			chicken = hit.collider.gameObject;
 			origPos = chicken.transform.position;
 			if(chicken!=null && chicken.audio!=null)
 				chicken.audio.Play();
@@ -118,10 +118,10 @@ public class ChickenMove16 : MonoBehaviour {
 				cnt++;
 		}
 
-		// Runs once when all twelve pieces report match; count1 prevents repeated loads.
-		if(cnt==12 && count1){
+		// Runs once when all twelve pieces report match; canLoadNext prevents repeated loads.
+		if(cnt==12 && canLoadNext){
 			StartCoroutine(loadNextScene());
-			count1 = false;
+			canLoadNext = false;
 		}
 			
 	}
