@@ -28,12 +28,12 @@ public class AlnotiaSunglassButton : MonoBehaviour {
 		}
 		
 		// Renderer follows the saved value only when a PSY_sunglass object is in the scene.
-		GameObject alnotia = GameObject.Find("PSY_sunglass");
-		if(alnotia != null){
+		GameObject sunglass = GameObject.Find("PSY_sunglass");
+		if(sunglass != null){
 			if(visibleSunglass == 1){
-				alnotia.renderer.enabled = true;
+				sunglass.renderer.enabled = true;
 			}else{
-				alnotia.renderer.enabled = false;
+				sunglass.renderer.enabled = false;
 			}
 		}
 		
