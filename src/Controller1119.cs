@@ -127,12 +127,12 @@ public class Controller1119 : MonoBehaviour {
 
 
             //Random 값
-            int rr = Random.Range(0,7);
+            int fruitIndex = Random.Range(0,7);
             int startPointOne = Random.Range(0,7);
-            int rundomS = Random.Range(0,7);
+            int runnerIndex = Random.Range(0,7);
 
             //runner object 생성
-            GameObject run = Instantiate(runners[rundomS], fruitsStartPoints[startPointOne].transform.position, Quaternion.identity) as GameObject;
+            GameObject run = Instantiate(runners[runnerIndex], fruitsStartPoints[startPointOne].transform.position, Quaternion.identity) as GameObject;
 
             PathExample1 pe = run.GetComponent<PathExample1>();
 
@@ -146,10 +146,10 @@ public class Controller1119 : MonoBehaviour {
 
 
 
-            GameObject rttyon = Instantiate(fruits[rr], fruitsStartPoints[startPointOne].transform.position, Quaternion.LookRotation(Camera.main.transform.position - fruitsStartPoints[startPointOne].transform.position)) as GameObject;
+            GameObject fruit = Instantiate(fruits[fruitIndex], fruitsStartPoints[startPointOne].transform.position, Quaternion.LookRotation(Camera.main.transform.position - fruitsStartPoints[startPointOne].transform.position)) as GameObject;
             // Parenting the fruit to the runner lets player1119 read its kind from the child name
             // and take it along when the runner dies.
-            rttyon.transform.parent = run.transform;
+            fruit.transform.parent = run.transform;
         }
     }
 
