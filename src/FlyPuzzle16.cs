@@ -6,7 +6,7 @@ public class FlyPuzzle16 : MonoBehaviour {
 	public float myTime;
 	private float startTime;
 	private float duration = 0.1f;
-	private int i = 0;
+	private int nextPiece = 0;
 
 	// Use this for initialization
 	void Start () {
@@ -33,12 +33,12 @@ public class FlyPuzzle16 : MonoBehaviour {
 		// Sends one piece every duration seconds, measured from myTime, which is reset each time.
 		// For example, with duration 0.1, twelve pieces take about 1.2 seconds after myTime.
 		if(Time.time > myTime + duration){
-			if(i<pzl.Length){
-				puzzle16 puzzle = pzl[i].GetComponent<puzzle16>();
-				iTween.MoveTo(pzl[i],puzzle.startPosition,1f);
-				pzl[i].audio.Play();
-				i++;
-				Debug.Log(i);
+			if(nextPiece<pzl.Length){
+				puzzle16 puzzle = pzl[nextPiece].GetComponent<puzzle16>();
+				iTween.MoveTo(pzl[nextPiece],puzzle.startPosition,1f);
+				pzl[nextPiece].audio.Play();
+				nextPiece++;
+				Debug.Log(nextPiece);
 			}
 			myTime = Time.time;
 		}
