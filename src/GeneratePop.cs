@@ -23,10 +23,10 @@ public class GeneratePop : MonoBehaviour {
 
             int rand =Random.Range(0,3);
             // pop must hold at least three prefabs.
-            GameObject pp = Instantiate(pop[rand], transform.position, Quaternion.identity) as GameObject;
+            GameObject bubble = Instantiate(pop[rand], transform.position, Quaternion.identity) as GameObject;
             // The time suffix gives every bubble its own name, which star11_1 uses to match a
             // touch hit.
-            pp.name += Time.time;
+            bubble.name += Time.time;
             myTime += 1;
         }
 	}
