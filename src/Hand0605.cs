@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 public class Hand0605 : MonoBehaviour {
-	private bool state = true;
+	private bool handShown = true;
 	private GameObject hand, handDn;
 	// Use this for initialization
 	void Start () {
@@ -34,14 +34,14 @@ public class Hand0605 : MonoBehaviour {
 	IEnumerator Blink(){
 		while(true){
 			yield return new WaitForSeconds(0.5f);
-			if(state){
+			if(handShown){
 				hand.renderer.enabled = false;
 				handDn.renderer.enabled = true;
-				state = false;
+				handShown = false;
 			}else{
 				hand.renderer.enabled = true;
 				handDn.renderer.enabled = false;
-				state = true;
+				handShown = true;
 			}
 		}
 	}
