@@ -54,22 +54,22 @@ public class MainChSelect : MonoBehaviour
 	public void refreshTS()
 	{
 		// TS 캐릭터 맵 변경
-		string ms;
+		string mapName;
 		
 		if (gender != 2) 
 		{
-			ms = PlayerPrefs.GetString("tommymapname", "TBody01");
+			mapName = PlayerPrefs.GetString("tommymapname", "TBody01");
 			// Assignment inside the test: the texture is applied only when Resources.Load finds it
 			// under PATH.
-			if(bodymap = (Texture2D)Resources.Load(PATH + ms)) 
+			if(bodymap = (Texture2D)Resources.Load(PATH + mapName)) 
 			{
 				matTommy.SetTexture("_MainTex", bodymap);
 			}
 		} 
 		else 
 		{
-			ms = PlayerPrefs.GetString("sunnymapname", "SBody01");
-			if(bodymap = (Texture2D)Resources.Load(PATH + ms)) 
+			mapName = PlayerPrefs.GetString("sunnymapname", "SBody01");
+			if(bodymap = (Texture2D)Resources.Load(PATH + mapName)) 
 			{
 				matSunny.SetTexture("_MainTex", bodymap);
 			}
