@@ -37,12 +37,12 @@ public class TouchChangeAlnotia : MonoBehaviour {
         // The modulo wraps the last map back to the first, e.g. index 9 gives 0.
         index = (index+1) % Def.ALNOTIA_MAP_LIST.Length;
         mapName = Def.ALNOTIA_MAP_LIST[index];
-        // Needs a texture at Resources/pilomap/<name>; a missing one leaves mat null.
-        Texture2D mat = Resources.Load(PATH + mapName) as Texture2D;
-        bodyMat.SetTexture("_MainTex", mat);
+        // Needs a texture at Resources/pilomap/<name>; a missing one leaves texture null.
+        Texture2D texture = Resources.Load(PATH + mapName) as Texture2D;
+        bodyMat.SetTexture("_MainTex", texture);
         // Saves the texture's own name, so it must match the list entry for the cycle to find it
         // next time.
-        PlayerPrefs.SetString(Def.ALNOTIA_MAP, mat.name);
+        PlayerPrefs.SetString(Def.ALNOTIA_MAP, texture.name);
 
         setAlnotiaMapButtonRun(mapName);
     }
