@@ -8,10 +8,10 @@ public class box : MonoBehaviour
 
 	void Start()
 	{
-		// Random.Range with int bounds excludes the maximum, so num is a valid index; an empty
+		// Random.Range with int bounds excludes the maximum, so hideIndex is a valid index; an empty
 		// hidePoint array would throw here.
-		int num = Random.Range(0, hidePoint.Length);
-		transform.position = hidePoint[num].position;
+		int hideIndex = Random.Range(0, hidePoint.Length);
+		transform.position = hidePoint[hideIndex].position;
 	}
 
 	void Update()
@@ -23,7 +23,7 @@ public class box : MonoBehaviour
 		{
 			if (hit.collider.tag == "CubeScreen" && loadNextCount)
 			{
-				StartCoroutine(LoadNectScene0207());
+				StartCoroutine(LoadNextScene0207());
 				GameObject.Find("GameSound").audio.Stop();
 				audio.Play();					
 				// Cleared after starting the coroutine so later frames that still hit the cube do
@@ -40,7 +40,7 @@ public class box : MonoBehaviour
 		Gizmos.DrawRay(transform.position, direction);
 	}
 
-	IEnumerator LoadNectScene0207()
+	IEnumerator LoadNextScene0207()
 	{
 		// Delay lets the found sound play before the next scene starts loading.
 		yield return new WaitForSeconds(4.8f);
