@@ -37,7 +37,7 @@ public class player1119 : MonoBehaviour {
             if (other.gameObject.name == "CH")
             {
 
-                Controller1119 cc = GameObject.Find("Controller1119").GetComponent<Controller1119>();
+                Controller1119 controller = GameObject.Find("Controller1119").GetComponent<Controller1119>();
 
                 if (state == 0)
                 {
@@ -47,13 +47,13 @@ public class player1119 : MonoBehaviour {
                     {
                         // Each child is copied to the current slot; with several children only the
                         // last copy is kept in scoreFruits.
-                        GameObject tw = Instantiate(child.gameObject, cc.scorePoints[Controller1119.currentScorePosition].transform.position, Quaternion.identity) as GameObject;
+                        GameObject fruitCopy = Instantiate(child.gameObject, controller.scorePoints[Controller1119.currentScorePosition].transform.position, Quaternion.identity) as GameObject;
 
-                        tw.GetComponent<LookAtCam>().enabled = false;
+                        fruitCopy.GetComponent<LookAtCam>().enabled = false;
 
-                        tw.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
+                        fruitCopy.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
 
-                        cc.scoreFruits[Controller1119.currentScorePosition] = tw;
+                        controller.scoreFruits[Controller1119.currentScorePosition] = fruitCopy;
                     }
 
 
@@ -70,7 +70,7 @@ public class player1119 : MonoBehaviour {
                     {
                         Controller1119.currentScorePosition--;
 
-                        Destroy(cc.scoreFruits[Controller1119.currentScorePosition].gameObject);
+                        Destroy(controller.scoreFruits[Controller1119.currentScorePosition].gameObject);
                     }
 
                     GameObject.Find("dungSound").audio.Play();
@@ -79,7 +79,7 @@ public class player1119 : MonoBehaviour {
                 else if (state==2){
                     for(int i=0;i<Controller1119.currentScorePosition;i++){
 
-                        Destroy(cc.scoreFruits[i].gameObject);
+                        Destroy(controller.scoreFruits[i].gameObject);
                     }
 
                     
