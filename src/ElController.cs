@@ -92,8 +92,8 @@ public class ElController : CharacterController {
 
 		transform.rotation = trans.rotation;
 		this.ChID = id;
-		// Full power means seven taps: taps score scores[7]..scores[1], 2+2+1+1+1+2+2 is wrong
-		// order; in fact 2,2,3,3,4,4,5 for power 7 to 1.
+		// Full power means seven taps: taps score scores[7]..scores[1], that is 2,2,3,3,4,4,5 for
+		// power 7 to 1.
 		power = powerMax;
 		
 		changeDirect = false;
