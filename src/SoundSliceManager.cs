@@ -126,10 +126,10 @@ public class SoundSliceManager : MonoBehaviour{
                 // Adding rows means keeping them after the fruit rows.
                 if(i >= SOUND_START) {
                     audioClips[i,j] = Resources.Load(PATH_DS + SOUND_NAME[i,j]) as AudioClip;
-                    Util.print(className, "path::sound_dialog/" + SOUND_NAME[i,j]);
+                    Util.print(className, "path::" + PATH_DS + SOUND_NAME[i,j]);
                 } else {
                     audioClips[i,j] = Resources.Load(PATH + SOUND_NAME[i,j]) as AudioClip;
-                    Util.print(className, "path::sound/slice/" + SOUND_NAME[i,j]);
+                    Util.print(className, "path::" + PATH + SOUND_NAME[i,j]);
                 }
 	        }
 	    }
@@ -140,7 +140,7 @@ public class SoundSliceManager : MonoBehaviour{
             // Resources.Load returns null for a missing asset, and the "as AudioClip" cast also
             // gives null. A bad name only shows up later, when the clip is played.
             effectClips[i] = Resources.Load(PATH + EFFECT_NAME[i]) as AudioClip;
-            Util.print(className, "path::sound/slice/" + EFFECT_NAME[i]);
+            Util.print(className, "path::" + PATH + EFFECT_NAME[i]);
 	    }
 	    
 	    /** 과일 이름을 로드한다 */
