@@ -128,25 +128,25 @@ public class Controller1119 : MonoBehaviour {
 
             //Random 값
             int fruitIndex = Random.Range(0,7);
-            int startPointOne = Random.Range(0,7);
+            int startPointIndex = Random.Range(0,7);
             int runnerIndex = Random.Range(0,7);
 
             //runner object 생성
-            GameObject run = Instantiate(runners[runnerIndex], fruitsStartPoints[startPointOne].transform.position, Quaternion.identity) as GameObject;
+            GameObject run = Instantiate(runners[runnerIndex], fruitsStartPoints[startPointIndex].transform.position, Quaternion.identity) as GameObject;
 
             PathExample1 pe = run.GetComponent<PathExample1>();
 
             int count=0;
             // Copies the rail's children in order into the runner's path; pe.path must already be
             // at least as long as the rail has children.
-            foreach (Transform child in rails[startPointOne].transform) {
+            foreach (Transform child in rails[startPointIndex].transform) {
                 pe.path[count] = child;
                 count++;
             }
 
 
 
-            GameObject fruit = Instantiate(fruits[fruitIndex], fruitsStartPoints[startPointOne].transform.position, Quaternion.LookRotation(Camera.main.transform.position - fruitsStartPoints[startPointOne].transform.position)) as GameObject;
+            GameObject fruit = Instantiate(fruits[fruitIndex], fruitsStartPoints[startPointIndex].transform.position, Quaternion.LookRotation(Camera.main.transform.position - fruitsStartPoints[startPointIndex].transform.position)) as GameObject;
             // Parenting the fruit to the runner lets player1119 read its kind from the child name
             // and take it along when the runner dies.
             fruit.transform.parent = run.transform;

@@ -381,15 +381,15 @@ public class GameData : MonoBehaviour
     {
 
         // After length seconds, the next scene is loaded once through the forward button's target.
-        // loadNextCount stops repeated loads on later frames.
+        // canLoadNext stops repeated loads on later frames.
         if (length > 0f)
         {
             if (Time.time > startTime + length)
             {
-                if (autoLoad && loadNextCount)
+                if (autoLoad && canLoadNext)
                 {
                     Application.LoadLevelAsync(GameObject.Find("SpriteForward").GetComponent<TouchNext>().target);
-                    loadNextCount = false;
+                    canLoadNext = false;
                 }
 
             }
@@ -411,7 +411,7 @@ public class GameData : MonoBehaviour
     }
 
     public bool autoLoad = true;
-    bool loadNextCount = true;
+    bool canLoadNext = true;
 
     GameObject sceneName;
     string sceneInfo;

@@ -11,7 +11,7 @@ public class Hand : MonoBehaviour {
 
 	bool isDestroy;
 
-	bool state = true;
+	bool handShown = true;
 	void Start () {
 		StartCoroutine(Blink ());
 	}
@@ -42,14 +42,14 @@ public class Hand : MonoBehaviour {
 
 		while (true) {
 						yield return new WaitForSeconds (0.5f);
-						if (state) {		
+						if (handShown) {		
 				hand.renderer.enabled = false;
 				handDn.renderer.enabled = true;
-								state = false;
+								handShown = false;
 						} else {
 					hand.renderer.enabled = true;
 					handDn.renderer.enabled = false;
-								state = true;
+								handShown = true;
 						}
 				}
 	}

@@ -4,31 +4,30 @@ using System.Collections;
 public class box : MonoBehaviour
 {
 	public Transform[] hidePoint;
-	bool loadNextCount = true;
+	bool canLoadNext = true;
 
 	void Start()
 	{
-		// Random.Range with int bounds excludes the maximum, so hideIndex is a valid index; an empty
+		// Random.Range with int bounds excludes the maximum, so the index is valid; an empty
 		// hidePoint array would throw here.
-		int hideIndex = Random.Range(0, hidePoint.Length);
-		transform.position = hidePoint[hideIndex].position;
+		transform.position = hidePoint[Random.Range(0, hidePoint.Length)].position;
 	}
 
 	void Update()
 	{
 		RaycastHit hit;
 		// The box detects the screen-covering cube by casting toward negative z; the hit only
-		// counts once, guarded by loadNextCount.
+		// counts once, guarded by canLoadNext.
 		if (Physics.Raycast(transform.position, -Vector3.forward, out hit, 100))
 		{
-			if (hit.collider.tag == "CubeScreen" && loadNextCount)
+			if (hit.collider.tag == "CubeScreen" && canLoadNext)
 			{
 				StartCoroutine(LoadNextScene0207());
 				GameObject.Find("GameSound").audio.Stop();
 				audio.Play();					
 				// Cleared after starting the coroutine so later frames that still hit the cube do
 				// not start a second scene load.
-				loadNextCount = false;
+				canLoadNext = false;
 			}
 		}
 	}
@@ -44,7 +43,6 @@ public class box : MonoBehaviour
 	{
 		// Delay lets the found sound play before the next scene starts loading.
 		yield return new WaitForSeconds(4.8f);
-		TouchNext tn = GameObject.Find("SpriteForward").GetComponent<TouchNext>();
-		Application.LoadLevelAsync(tn.target);
+		Application.LoadLevelAsync(GameObject.Find("SpriteForward").GetComponent<TouchNext>().target);
 	}
 }
