@@ -26,8 +26,6 @@ public class CameraDrag26 : MonoBehaviour {
 	void Update () {
 		if(Input.touchCount>0) {
 			Touch t = Input.GetTouch(0);
-			Ray r = Camera.main.ScreenPointToRay(Input.GetTouch(0).position);
-			RaycastHit hit;
 			if(t.phase == TouchPhase.Began) {
 				curMousePos = camera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x , Input.mousePosition.y , -1)) - transform.position;
 			}
