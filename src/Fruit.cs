@@ -388,7 +388,7 @@ public class Fruit : MonoBehaviour
             }
 
             //爆発のエフェクトを蹴った果物のPositionに指定して、出す
-            gameManager.creatParticle(transform.position + addPositParticle);
+            gameManager.createParticle(transform.position + addPositParticle);
 
             //果物を割って右半分の果物を生成
             gameManager.createFruitHalf(category, transform, fruitID, Fruit.RIGHT, rot);

@@ -143,7 +143,7 @@ public class GameSliceManager : MonoBehaviour
 		fruit.setInfo(category, trans, id, type, rotation, Vector3.zero);
 	}
 
-	public void creatParticle(Vector3 posit) {
+	public void createParticle(Vector3 posit) {
 		Destroy(Instantiate(particle, posit, Quaternion.identity), 0.5f);
 	}
 
