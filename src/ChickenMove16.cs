@@ -155,7 +155,6 @@ public class ChickenMove16 : MonoBehaviour {
 	IEnumerator loadNextScene()
 	{
 		yield return new WaitForSeconds(2.0f);
-		TouchNext tn = GameObject.Find("SpriteForward").GetComponent<TouchNext>();
-		Application.LoadLevelAsync(tn.target);
+		Application.LoadLevelAsync(GameObject.Find("SpriteForward").GetComponent<TouchNext>().target);
 	}
 }

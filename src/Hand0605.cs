@@ -12,8 +12,7 @@ public class Hand0605 : MonoBehaviour {
 	}
 
 	void OnMouseDown(){
-		TouchNext tn = GameObject.Find("SpriteForward").GetComponent<TouchNext>();
-		Application.LoadLevelAsync(tn.target);
+		Application.LoadLevelAsync(GameObject.Find("SpriteForward").GetComponent<TouchNext>().target);
 	}
 
 	// Update is called once per frame
@@ -22,8 +21,7 @@ public class Hand0605 : MonoBehaviour {
 		// an ended touch.
 		if(Input.touchCount >= 1){
 			if(Input.GetTouch(0).phase == TouchPhase.Ended){
-				TouchNext tn = GameObject.Find("SpriteForward").GetComponent<TouchNext>();
-				Application.LoadLevelAsync(tn.target);
+				Application.LoadLevelAsync(GameObject.Find("SpriteForward").GetComponent<TouchNext>().target);
 			}
 		}
 	}
