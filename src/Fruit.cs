@@ -368,11 +368,11 @@ public class Fruit : MonoBehaviour
 
             soundManager.playSound(category, fruitID);
 
-            GameObject tmp = (GameObject)Instantiate(scoreEffect, transform.position, Quaternion.identity);
-            if (tmp != null) {
-                ScoreEffect sE = tmp.GetComponent<ScoreEffect>();
-                if (sE != null) {
-                    sE.setInfo(fruitScore);
+            GameObject effect = (GameObject)Instantiate(scoreEffect, transform.position, Quaternion.identity);
+            if (effect != null) {
+                ScoreEffect scoreLabel = effect.GetComponent<ScoreEffect>();
+                if (scoreLabel != null) {
+                    scoreLabel.setInfo(fruitScore);
                 }
             }
 
